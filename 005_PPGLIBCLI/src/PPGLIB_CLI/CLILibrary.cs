@@ -657,10 +657,10 @@ namespace PPGLIB_CLI
 
             for (int i = 0; i < pwdMAX; i++)
             {
-                // The first pointer-sized field of each 16-byte entry holds the group name string.
+                // The first 32-bit field of each 16-byte entry points to the group name string.
                 // A zero pointer adds null to the list, so the list always gains exactly 8 entries
                 // and the indexes match the password slots.
-                strp = Marshal.ReadIntPtr(ptr);
+                strp = new IntPtr(Marshal.ReadInt32(ptr));
                 // Insert at i puts the names ahead of anything the caller already had in the list.
                 // The list must be non-null, or this throws.
                 _resultList.Insert(i, strp == IntPtr.Zero ? null : Marshal.PtrToStringUni(strp));

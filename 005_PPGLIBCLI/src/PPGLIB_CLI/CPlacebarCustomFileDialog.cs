@@ -16,6 +16,8 @@ namespace PPGLIB_CLI
             USERGRAPHIC,
             USEROBJECT,
             USERSOUND,
+            READ = USERGRAPHIC,
+            SOUND = USERSOUND,
         };
         
         private RegistryKey _subKey;

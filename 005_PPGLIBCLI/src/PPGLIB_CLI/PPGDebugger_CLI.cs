@@ -9,6 +9,7 @@ namespace PPGLIB_CLI
         public UInt32 PasswordValue; 
         public Int16 TagID;
 
+        public unsafe M_ATTR_Password(int address) : this((tagATTR_PASSWORD*)address) { }
         /// <summary>
         /// Reads the native record by fixed byte offsets: name string at 0, type at 4, value at 8
         /// and tag at 12; the offsets must follow any change to the native layout.
@@ -51,6 +52,8 @@ namespace PPGLIB_CLI
         //tagATTR_PLCERROR
         public Int16 TagID_Error_State;
         public Int16 TagID_Error_Code;
+        public unsafe M_ATTR_PLCPanel(int panelToPLC, int plcToPanel, int plcError)
+            : this((tagATTR_PANELTOPLC*)panelToPLC, (tagATTR_PLCTOPANEL*)plcToPanel, (tagATTR_PLCERROR*)plcError) { }
         /// <summary>
         /// Reads 16-bit tag IDs by index; for the panel-to-controller record, slot 3 is skipped and
         /// the buffer-overflow tag is always 0.
@@ -119,6 +122,7 @@ namespace PPGLIB_CLI
         public Int16 nMinuteTagID;
         public Int16 nSecondTagID;
 
+        public unsafe M_ATTR_Clock(int address) : this((tagATTR_CLOCK*)address) { }
         /// <summary>
         /// Field offsets: source byte 0, time zone byte 1, adjustment Int16 at byte 2, sync bits at
         /// byte 4, server string at 8, schedules at 12 and 13, then tag IDs in Int16 slots 7 to 13,
@@ -171,6 +175,7 @@ namespace PPGLIB_CLI
         public byte bAutoSave;				
         public byte nAutoSaveInterval;		
         public string strBackupPath;			
+        public unsafe M_ATTR_Option(int address) : this((tagOPTION*)address) { }
         /// <summary>
         /// Bit 0 of the first byte is backup and bit 1 is auto-save; the interval is at byte 1 and
         /// the path string at byte 4.
@@ -197,6 +202,7 @@ namespace PPGLIB_CLI
 
         public byte bUse;				
         public string strPanelName;			
+        public unsafe M_Net_General(int address) : this((tagNET_GENERAL*)address) { }
         public unsafe M_Net_General(tagNET_GENERAL* pGeneral)
         {
             bUse = (byte)((*(byte*)pGeneral) & 0x00000001);
@@ -218,6 +224,7 @@ namespace PPGLIB_CLI
 	    public string strIPAddress;			
 	    public string strSubnetMask;			
 	    public string strDefaultGateway;	
+        public unsafe M_Net_Card(int address) : this((tagNET_CARD*)address) { }
         /// <summary>
         /// The strings sit at 4-byte steps and the flags at byte 8, where bit 0 is use and bit 1 is
         /// DHCP; for example 0x02 gives use 0 and DHCP 1.
@@ -252,6 +259,7 @@ namespace PPGLIB_CLI
         public byte bUseDNS;				
         public string strPreferredDNS;
         public string strAlternateDNS;
+        public unsafe M_Net_DNS(int address, int index) : this((tagNET_DNS*)address, index) { }
         /// <summary>
         /// Each DNS record is 12 bytes, so index 2 starts at byte 24; index is not checked against
         /// the native array size.
@@ -280,6 +288,7 @@ namespace PPGLIB_CLI
 	    public byte nUserRestriction;
 	    public string strAccount;			
 	    public string strPassword;
+        public unsafe M_Net_FTP(int address) : this((tagNET_FTP*)address) { }
         /// <summary>
         /// Bit 0 is use and bit 1 is anonymous; the port is an Int32 at byte 4. The default port 21
         /// is the standard FTP port.
@@ -319,6 +328,7 @@ namespace PPGLIB_CLI
         public UInt16 nNET_SMTP_PortNo;
         public UInt16 nNET_POP3_PortNo;
 
+        public unsafe M_Net_Mail(int mail, int project) : this((tagNET_MAIL*)mail, (tagPRJ*)project) { }
         /// <summary>
         /// Mail flags hold bits 0 to 3 for logon, SMTP auth, SMTP SSL and POP3 SSL; the two ports
         /// come from the project record at bytes 154 and 156, not from the mail record.
@@ -370,6 +380,32 @@ namespace PPGLIB_CLI
 	        bUse = 1;
             strAccountName = "";
             strPassword = "";
+        }
+    }
+
+    public class M_Net_Web
+    {
+        public byte bUse;
+        public unsafe M_Net_Web(int web, int project)
+        {
+            bUse = (byte)((*(byte*)web) & 0x00000001);
+        }
+        public M_Net_Web()
+        {
+            bUse = 1;
+        }
+    }
+
+    public class M_Net_Remote
+    {
+        public byte bUse;
+        public unsafe M_Net_Remote(int remote)
+        {
+            bUse = (byte)((*(byte*)remote) & 0x00000001);
+        }
+        public M_Net_Remote()
+        {
+            bUse = 1;
         }
     }
 }
