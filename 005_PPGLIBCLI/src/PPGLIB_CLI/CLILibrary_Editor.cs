@@ -49,7 +49,7 @@ namespace PPGLIB_CLI
         public bool ShowBitmapTextFontDialog(ref string _fontName, ref int _Size, ref int _Bold, ref int _Italic
             , ref int _Underline, ref int _StrikeOut, ref byte _Charset, ref int _Color, IntPtr _owner)
         {
-            return EditorApp.ShowFontDialog(ref _fontName, ref _Size, ref _Bold, ref _Italic, ref _Underline, ref _StrikeOut, ref _Charset, _owner);
+            return EditorDialogs.ShowFontDialog(ref _fontName, ref _Size, ref _Bold, ref _Italic, ref _Underline, ref _StrikeOut, ref _Charset, _owner);
         }
 
         //バージョン文字列
