@@ -42,7 +42,7 @@ namespace Tests
 
                 List<string> groups = new List<string> { "caller's" };
                 Assert.True(library.GetPasswordGroupName(ref groups));
-                Assert.Equal(new[] { "Operator", "Service", null, null, null, null, null, null, "caller's" }, groups);
+                Assert.Equal(new[] { "Operator", "Service", "Group 3", "Group 4", "Group 5", "Group 6", "Group 7", "Group 8", "caller's" }, groups);
 
                 string name = null, font = null;
                 int system = 0, errorSize = 0, alarmSize = 0;

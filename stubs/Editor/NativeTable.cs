@@ -46,9 +46,10 @@ namespace Editor
             Marshal.WriteInt16(new IntPtr(Project + 154), 25);
             Marshal.WriteInt16(new IntPtr(Project + 156), 110);
 
-            for (int i = 0; i < project.Passwords.Count && i < 8; i++)
+            // The editor always has 8 password groups; those the project doesn't name are "Group n".
+            for (int i = 0; i < 8; i++)
             {
-                PasswordGroup password = project.Passwords[i];
+                PasswordGroup password = i < project.Passwords.Count ? project.Passwords[i] : new PasswordGroup { Name = "Group " + (i + 1) };
                 int entry = Attribute + 92 + i * 16;
                 WriteString(entry, password.Name);
                 Marshal.WriteByte(new IntPtr(entry + 4), password.Type);

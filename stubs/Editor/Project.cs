@@ -19,6 +19,8 @@ namespace Editor
         public string Folder;
         public string Name;
         public Size PanelSize = new Size(800, 480);
+        // How many tags an alarm text may embed (0: the library's default).
+        public int AlarmMaxEmbedded;
         public List<Language> Languages = new List<Language>();
         public List<PasswordGroup> Passwords = new List<PasswordGroup>();
         public List<Screen> Screens = new List<Screen>();
@@ -40,6 +42,7 @@ namespace Editor
             Project project = new Project();
             project.Folder = folder;
             project.Name = (string)root.Attribute("name") ?? Path.GetFileName(folder);
+            project.AlarmMaxEmbedded = (int?)root.Attribute("alarmMaxEmbedded") ?? 0;
             if (root.Attribute("width") != null)
                 project.PanelSize = new Size((int)root.Attribute("width"), (int)root.Attribute("height"));
             foreach (XElement e in root.Elements("Language"))

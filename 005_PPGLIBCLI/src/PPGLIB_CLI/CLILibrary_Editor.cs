@@ -52,6 +52,19 @@ namespace PPGLIB_CLI
             return EditorDialogs.ShowFontDialog(ref _fontName, ref _Size, ref _Bold, ref _Italic, ref _Underline, ref _StrikeOut, ref _Charset, _owner);
         }
 
+        //現在のオブジェクト (SetID) の位置とサイズ
+        public void EZH_GetObjectRect(ref int left, ref int top, ref int width, ref int height)
+        {
+            ScreenObject obj = EditorApp.Current.FindByID(nID);
+            if (obj != null)
+            {
+                left = obj.Rect.Left;
+                top = obj.Rect.Top;
+                width = obj.Rect.Width;
+                height = obj.Rect.Height;
+            }
+        }
+
         //バージョン文字列
         public string GetAppVersionString()
         {

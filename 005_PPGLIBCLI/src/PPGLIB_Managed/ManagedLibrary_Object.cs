@@ -85,6 +85,17 @@ namespace PPGLIB_Managed
             return list;
         }
 
+        //現在の画面 (画面のプロパティシート用。ControlName は "Screen")
+        public ObjectInfoCLI GetCurrentScreenInfo()
+        {
+            Screen screen = EditorApp.Screen;
+            if (screen == null)
+                return null;
+            ObjectInfoCLI info = MakeObjectInfo(screen, screen.Properties, -1, -1);
+            info.IsGroupInner = false;
+            return info;
+        }
+
         private static ObjectInfoCLI MakeObjectInfo(Screen screen, ScreenObject obj, int index1, int index2)
         {
             return new ObjectInfoCLI
@@ -123,19 +134,6 @@ namespace PPGLIB_Managed
         public bool CheckObjectNameEx(string name, int nIndex1, int nIndex2)
         {
             return EditorApp.CheckObjectName(nID, name, Win32Window);
-        }
-
-        //現在のオブジェクト (SetID) の位置とサイズ
-        public void EZH_GetObjectRect(ref int left, ref int top, ref int width, ref int height)
-        {
-            ScreenObject obj = EditorApp.Current.FindByID(nID);
-            if (obj != null)
-            {
-                left = obj.Rect.Left;
-                top = obj.Rect.Top;
-                width = obj.Rect.Width;
-                height = obj.Rect.Height;
-            }
         }
 
         //オブジェクトの種類(EA<ControlName>.dll)が持つプロパティ番号

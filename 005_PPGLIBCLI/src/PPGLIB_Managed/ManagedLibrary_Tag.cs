@@ -16,6 +16,9 @@ namespace PPGLIB_Managed
         private const short ERROR_TAG_DATATYPE = 112;
         private const short ERROR_TAG_IOTYPE = 113;
 
+        //浮動小数点の入力範囲 (decimal で扱える大きさ)
+        private const double FLOAT_LIMIT = 1E+28;
+
         private static readonly string[] TagDataTypeNames =
         {
             "Discrete", "BCD int 16", "BCD int 32", "Signed int 16", "Signed int 32",
@@ -110,7 +113,7 @@ namespace PPGLIB_Managed
                 case TagDataType.Signed16:
                     return short.MinValue;
                 case TagDataType.Float32:
-                    return float.MinValue;
+                    return -FLOAT_LIMIT;
                 default:
                     return int.MinValue;
             }
@@ -133,7 +136,7 @@ namespace PPGLIB_Managed
                 case TagDataType.Unsigned32:
                     return uint.MaxValue;
                 case TagDataType.Float32:
-                    return float.MaxValue;
+                    return FLOAT_LIMIT;
                 default:
                     return int.MaxValue;
             }
