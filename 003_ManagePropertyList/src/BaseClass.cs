@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 using System.Drawing.Design;
 
-using GALTATEC_Managed;
-using GALTATEC_CLI;
+using PPGLIB_Managed;
+using PPGLIB_CLI;
 
 namespace Manage_PropertyList
 {
@@ -74,9 +74,11 @@ namespace Manage_PropertyList
 
 		// Functions ------------------------------------
 
-		protected virtual void AddDefine(PropertyElement parentElement, PropertyElement addElement, string name = "", ushort dispID = 0, int index = 0, bool multiEdit = true)
+		protected virtual PropertyElement AddDefine(PropertyElement parentElement, PropertyElement addElement, string name = "", ushort dispID = 0, int index = 0, bool multiEdit = true, bool show = true)
 		{
 			addElement.Parent = parentElement;
+			if (!show)
+				addElement.IsElementVisible = false;
 			if (name.Length > 0)
 				addElement.Name = name;
 			addElement.DispID = dispID;
@@ -85,6 +87,11 @@ namespace Manage_PropertyList
 			addElement.SetLibrary(_manageLIB);
 
 			parentElement.AddChild(addElement);
+			return addElement;
+		}
+		protected PropertyElement AddDefine(PropertyElement parentElement, PropertyElement addElement, string name, ushort dispID, XmlFileAttrInfo attrInfo, bool multiEdit)
+		{
+			return AddDefine(parentElement, addElement, name, dispID, 0, multiEdit);
 		}
 		protected ManagedLibrary _manageLIB = null;
 		// Functions ------------------------------------
@@ -325,16 +332,17 @@ namespace Manage_PropertyList
 			return element.GetValueTextFromNullObj();
 		}
 
-		protected override void AddDefine(PropertyElement parentElement, PropertyElement addElement, string name = "",
-			ushort dispID = 0, int index = 0, bool multiEdit = true)
+		protected override PropertyElement AddDefine(PropertyElement parentElement, PropertyElement addElement, string name = "",
+			ushort dispID = 0, int index = 0, bool multiEdit = true, bool show = true)
 		{
 			// Every element defined here has its change event, text lookup and equality check
 			// routed through this item, so edits reach the selected entries.
-			base.AddDefine(parentElement, addElement, name, dispID, index, multiEdit);
+			base.AddDefine(parentElement, addElement, name, dispID, index, multiEdit, show);
 
 			addElement.OnElementValueChanged += new EventHandler(addElement_OnElementValueChanged);
 			addElement.GetValueTextFromDelegate = new PropertyElement.GetValueTextDelegate(this.GetValueTextFromArrayItem);
 			addElement.IsEqualFromDelegate = new PropertyElement.IsEqualDelegate(this.IsEqualValueOnMultiSelectItems);
+			return addElement;
 		}
 
 		void addElement_OnElementValueChanged(object sender, EventArgs e)

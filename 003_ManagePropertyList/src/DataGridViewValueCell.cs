@@ -78,7 +78,7 @@ namespace Manage_PropertyList
 			// 選択
 			bool isSelected = ((cellState & DataGridViewElementStates.Selected) == DataGridViewElementStates.Selected);
 			// フォント
-			Font propFont = (gridCell.LanguageFont == null ? valueColumn.InheritedStyle.Font : gridCell.LanguageFont);
+			Font propFont = (gridCell.LanguageFont == null ? (valueColumn.InheritedStyle.Font ?? valueColumn.DataGridView.Font) : gridCell.LanguageFont);
 
 			// gcs works out every rectangle and colour used below from the cell, its bounds and
 			// the selection state, so it has to be built before any drawing.
@@ -251,7 +251,7 @@ namespace Manage_PropertyList
 							{
 								case PropertyGridCell.GridEditType.Button:
 									// セル内ボタン表示
-									DrawButton(graphics, gcs.ButtonRect, valueColumn.InheritedStyle.Font, valueColumn.InheritedStyle.ForeColor, "...", StringAlignment.Center);
+									DrawButton(graphics, gcs.ButtonRect, (valueColumn.InheritedStyle.Font ?? valueColumn.DataGridView.Font), valueColumn.InheritedStyle.ForeColor, "...", StringAlignment.Center);
 									break;
 								case PropertyGridCell.GridEditType.WideButton:
 									// 指定テキスト幅に合わせたボタンを描く

@@ -956,10 +956,11 @@ namespace Manage_PropertyList
         /// Every added element is stamped with this definition, so that its reads and writes reach
         /// this object.
         /// </summary>
-        protected override void AddDefine(PropertyElement parentElement, PropertyElement addElement, string name = "", ushort dispID = 0, int index = 0, bool multiEdit = true)
+        protected override PropertyElement AddDefine(PropertyElement parentElement, PropertyElement addElement, string name = "", ushort dispID = 0, int index = 0, bool multiEdit = true, bool show = true)
         {
-            base.AddDefine(parentElement, addElement, name, dispID, index, multiEdit);
+            base.AddDefine(parentElement, addElement, name, dispID, index, multiEdit, show);
             addElement.ObjDef = this;
+            return addElement;
         }
         /// <summary>
         /// The group's top-level elements are reparented under parentElement. The library and

@@ -1,5 +1,5 @@
 using PPGLIB_Managed;   // ManagedLibrary
-using PL_EXP;
+using PPGLIB_Managed;
 
 namespace Manage_PropertyList
 {

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using PPGLIB_Managed;   // ManagedLibrary
-using PL_EXP;
+using PPGLIB_CLI;
 
 namespace Manage_PropertyList
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ManageObjectDefine;
+using Manage_PropertyList;
 using PPGLIB_Managed;
 using PPGLIB_CLI;
 

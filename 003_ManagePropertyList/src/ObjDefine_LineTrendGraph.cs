@@ -669,7 +669,7 @@ namespace Manage_PropertyList
             protected void SetRangeDataType(ref PropertyElement_Numeric target, int dataType)
             {
                 //Format指定
-                target.FormatMode = (dataType == 2) ? PPGLIB_CLI.PropertyGridCell_NumText.FormatStyle.DecimalMode : PPGLIB_CLI.PropertyGridCell_NumText.FormatStyle.Normal;
+                target.FormatMode = (dataType == 2) ? PropertyGridCell_NumText.FormatStyle.DecimalMode : PropertyGridCell_NumText.FormatStyle.Normal;
                 // Signed maps to INT16, unsigned to UINT16 and floating point to Float. The value
                 // is clamped to that type's library limits.
                 target.RangeDataType = GetTagDataTypeFromDataType(dataType);

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using PPGLIB_Managed;   // ManagedLibrary
-using PL_EXP;
+using PPGLIB_Managed;
 
 namespace Manage_PropertyList
 {

@@ -1,7 +1,7 @@
 using System;
 using PPGLIB_Managed;
 using PPGLIB_CLI;
-using MovingLineSetup;
+using MovingLine;
 using System.Windows;
 
 namespace Manage_PropertyList

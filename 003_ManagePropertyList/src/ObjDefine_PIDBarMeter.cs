@@ -1,7 +1,7 @@
 using System;
 using PPGLIB_CLI;
 using PPGLIB_Managed;
-using PropertyListManage;
+using Manage_PropertyList;
 
 namespace Manage_PropertyList
 {

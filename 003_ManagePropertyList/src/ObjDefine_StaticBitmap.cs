@@ -1,5 +1,5 @@
 using System;
-using ManageObjectDefine;
+using Manage_PropertyList;
 using PPGLIB_Managed;
 using PPGLIB_CLI;
 

@@ -2,7 +2,7 @@ using System;
 using PPGLIB_Managed;
 using PPGLIB_CLI;
 using System.Windows.Forms;
-using MovingLineSetup;
+using MovingLine;
 using System.Windows;
 
 namespace Manage_PropertyList

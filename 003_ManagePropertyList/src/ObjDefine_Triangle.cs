@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Manage_PropertyList;
 using PPGLIB_CLI;
 using PPGLIB_Managed;
-using MovingLineSetup;
+using MovingLine;
 
 using mePPGLIB=PPGLIB_Managed;
 using mcePPGLIB=PPGLIB_CLI;

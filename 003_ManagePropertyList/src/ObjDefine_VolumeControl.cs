@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PPGLIB_Managed;
 using PPGLIB_CLI;
-using MovingLineSetup;
+using MovingLine;
 using System.Windows.Forms;
 using System.Data;
 

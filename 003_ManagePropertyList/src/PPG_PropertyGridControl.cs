@@ -568,6 +568,11 @@ namespace Manage_PropertyList
             Format_Float = 1,
             Format_Octal = 2,
             Format_Hex = 3,
+
+            Normal = Format_Decimal,
+            OnlyDecimal = Format_Decimal,
+            DecimalMode = Format_Float,
+            OnlyFloatPoint = Format_Float,
         }
 
         protected decimal _Value;

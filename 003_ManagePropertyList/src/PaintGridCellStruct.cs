@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Manage_PropertyList.ToolBox;
+using Manage_PropertyList;
 using System.Drawing;
 
 namespace Manage_PropertyList

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using PPGLIB_Managed;
-using MovingLineSetup;
+using MovingLine;
 using System.Drawing.Design;
 using System;
 

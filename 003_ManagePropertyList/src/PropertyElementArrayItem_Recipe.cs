@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Windows.Forms;
 
-using GALTATEC_Managed;
-using GALTATEC_CLI;
+using PPGLIB_Managed;
+using PPGLIB_CLI;
 
 namespace Manage_PropertyList
 {

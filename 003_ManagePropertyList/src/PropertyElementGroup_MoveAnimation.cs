@@ -270,8 +270,8 @@ namespace Manage_PropertyList
                     pointAnimeGroup.Define(DefineMode.Scale);
                     // The scale limits are bounded by the range of the newly chosen tag's data
                     // type.
-                    pointAnimeGroup.scaleMinElement.RangeDataType = _manageLIB.GetTagDataTypeFromID(tagE.TagID);
-                    pointAnimeGroup.scaleMaxElement.RangeDataType = _manageLIB.GetTagDataTypeFromID(tagE.TagID);
+                    pointAnimeGroup.scaleMinElement.RangeDataType = (TagDataType)_manageLIB.GetTagDataTypeFromID(tagE.TagID);
+                    pointAnimeGroup.scaleMaxElement.RangeDataType = (TagDataType)_manageLIB.GetTagDataTypeFromID(tagE.TagID);
                     pointAnimeGroup.DuplicateFrom = this;
                     DialogResult result = form.ShowSetAssociatedPropertiesDialog(_manageLIB, pointAnimeGroup, tagE.Owner);
                     if (result == DialogResult.OK)

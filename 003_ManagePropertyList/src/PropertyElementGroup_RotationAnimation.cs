@@ -70,7 +70,7 @@ namespace Manage_PropertyList
                 }
                 if (this.rotationAnimationGroupElement.ObjDef.IsMultiObjectSelected)
                 {
-                    foreach (PPGLIB_Managed.ObjDefine selectObj in this.rotationAnimationGroupElement.ObjDef.MultiSelectObjects)
+                    foreach (Manage_PropertyList.ObjDefine selectObj in this.rotationAnimationGroupElement.ObjDef.MultiSelectObjects)
                     {
                         if (this.IsNeedSet(selectObj))
                         {
@@ -85,7 +85,7 @@ namespace Manage_PropertyList
         /// <summary>
         /// A tag value of 0 means no tag, so an enabled rotation without a tag needs setting.
         /// </summary>
-        protected override bool IsNeedSet(PPGLIB_Managed.ObjDefine obj)
+        protected override bool IsNeedSet(Manage_PropertyList.ObjDefine obj)
         {
             if (this.rotationAnimationGroupElement != null && this.rotationAnimationGroupElement.GetValue(obj))
             {

@@ -117,7 +117,7 @@ namespace Manage_PropertyList
             {
                 // Choosing Trigger Tag (1) while the tag is unset first has the tag picked from
                 // the tag database. If that fails, the choice is rejected.
-                if (e.Value == 1)
+                if ((int)e.Value == 1)
                 {
                     if (triggerTagElement.IsContainNotSetTag)
                     {

@@ -89,7 +89,7 @@ namespace Manage_PropertyList
                 // again inside the loop.
                 if (this.sizeAnimationGroupElement.ObjDef.IsMultiObjectSelected)
                 {
-                    foreach (PPGLIB_Managed.ObjDefine selectObj in this.sizeAnimationGroupElement.ObjDef.MultiSelectObjects)
+                    foreach (Manage_PropertyList.ObjDefine selectObj in this.sizeAnimationGroupElement.ObjDef.MultiSelectObjects)
                     {
                         if (this.IsNeedSet(selectObj))
                         {
@@ -104,7 +104,7 @@ namespace Manage_PropertyList
         /// <summary>
         /// A tag value of 0 means no tag is assigned.
         /// </summary>
-        protected override bool IsNeedSet(PPGLIB_Managed.ObjDefine obj)
+        protected override bool IsNeedSet(Manage_PropertyList.ObjDefine obj)
         {
             if (this.sizeAnimationGroupElement != null  && this.sizeAnimationGroupElement.GetValue(obj))
             {

@@ -91,7 +91,7 @@ namespace Manage_PropertyList
         /// ステップボタン関係をまとめて定義する処理です。
         /// </summary>
         /// <param name="isAllMode">すべて宣言する場合はtrue</param>
-        public void Define(bool isAllMode = true)
+        public void Define(bool isAllMode = true, bool isReadonly = false)
         {
             // Define(false) builds only the parent and the four tags, for the dialog's temporary
             // group.
@@ -112,6 +112,7 @@ namespace Manage_PropertyList
                 buttonNumElement.OnLoadComplete += new EventHandler(buttonNumElement_OnLoadComplete);
                 buttonNumElement.OnElementValueChanged += new EventHandler(buttonNumElement_OnElementValueChanged);
                 buttonNumElement.VerifyExec = VerifyButtonNumChange;
+                buttonNumElement.IsEnable_Element = !isReadonly;
             }
 
             // ディスクリートタグ定義

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using PPG_CLI;
+using PPGLIB_CLI;
 
 namespace Manage_PropertyList
 {

@@ -431,7 +431,7 @@ namespace Manage_PropertyList
         /// @param	fore    前景色
         /// @param	back    背景色
         /// @param	patternType    パターンタイプ
-        public static void SetPatternPair(PropertyElement_Color fore, PropertyElement_Color back, ColorPatternType patternType)
+        public static void SetPatternPair(PropertyElement_Color fore, PropertyElement_Color back, ColorPatternType patternType = ColorPatternType.NONE)
         {
             // The pair is linked both ways; each side holds the other, so clearing must also go
             // through both, as ResetPatternPair does.

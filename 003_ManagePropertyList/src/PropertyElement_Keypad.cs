@@ -9,7 +9,7 @@ namespace Manage_PropertyList
     /// </summary>
     public class PropertyElement_Keypad : PropertyElement
     {
-        public enum KeypadTypeEnum { Numeric, Text, Password };
+        public enum KeypadTypeEnum { Numeric, Text, Password, Decimal = Numeric };
 
         public KeypadTypeEnum KeypadType { get; set; }
 

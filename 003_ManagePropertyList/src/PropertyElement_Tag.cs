@@ -151,6 +151,10 @@ namespace Manage_PropertyList
         /// @brief	コンストラクタ
         /// @param	tagGroup    タグデータのタイプ(全部可)
         /// @param	ioType    入出力情報(邪魔しないもの)
+        public PropertyElement_Tag(int tagGroup, int ioType)
+            : this((TagGroup)tagGroup, (TagIOType)ioType)
+        {
+        }
         public PropertyElement_Tag(TagGroup tagGroup = TagGroup.ALL, TagIOType ioType = TagIOType.ALL)
         {
             TagID = 0;

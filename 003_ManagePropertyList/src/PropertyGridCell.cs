@@ -28,6 +28,7 @@ namespace Manage_PropertyList
             FlowRayout,
             Toggle,
             WideButton,
+            NonEdit = ReadOnly,
         }
 
         /// <summary>

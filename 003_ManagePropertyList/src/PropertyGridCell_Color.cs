@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using PPGLIB_Managed;
 using PPGLIB_CLI;
-using MovingLineSetup;
+using MovingLine;
 
 namespace Manage_PropertyList
 {
@@ -227,6 +227,7 @@ namespace Manage_PropertyList
                 _colorPaletteHost.Padding = new Padding(0, 0, 0, 0);
                 _colorPaletteHost.Margin = new Padding(0, 0, 0, 0);
                 _colorPaletteHost.AutoSize = false;
+                _colorPaletteHost.ControlAlign = ContentAlignment.TopLeft;
                 _colorPaletteHost.BackColor = EditControl.BackColor;
 
             }

@@ -56,8 +56,9 @@ namespace Editor
             get { return Current.FindScreen(CurrentScreen); }
         }
 
-        // Selected objects and the current screen changed (the main window tells the Property List).
+        // Selected objects or the current screen changed (the main window tells the Property List).
         public static event EventHandler SelectionChanged;
+        public static event EventHandler ScreenChanged;
 
         public static void Select(IEnumerable<ScreenObject> objects)
         {
@@ -71,7 +72,9 @@ namespace Editor
             if (Current.FindScreen(screenNumber) == null)
                 return;
             CurrentScreen = screenNumber;
-            Select(new ScreenObject[0]);
+            Selection = new List<ScreenObject>();
+            if (ScreenChanged != null)
+                ScreenChanged(null, EventArgs.Empty);
         }
 
         // An object name must not be empty nor used by another object of its screen.

@@ -133,14 +133,19 @@ namespace PPGLIB_Managed
         //配列を言語の数 (と length) まで伸ばす。縮めることはしない
         private void SetArrayLength(int length)
         {
-            if (_manageLIB != null)
-                length = Math.Max(length, _manageLIB.ArrayLangInfo.Count);
-            if (_arrayString.Length < length)
+            SetArrayLength(ref _arrayString, length, _manageLIB);
+        }
+
+        internal static void SetArrayLength(ref string[] arrayString, int length, ManagedLibrary manageLIB)
+        {
+            if (manageLIB != null)
+                length = Math.Max(length, manageLIB.ArrayLangInfo.Count);
+            if (arrayString.Length < length)
             {
-                int oldLength = _arrayString.Length;
-                Array.Resize(ref _arrayString, length);
+                int oldLength = arrayString.Length;
+                Array.Resize(ref arrayString, length);
                 for (int i = oldLength; i < length; i++)
-                    _arrayString[i] = "";
+                    arrayString[i] = "";
             }
         }
 
