@@ -13,7 +13,7 @@ namespace EditorHost
     // The editor's main window: the open project's screens, the objects of the current screen, the
     // selected object's property values and the tags, and a menu command for each job of the
     // managed parts.
-    public class MainWindow : Form
+    public partial class MainWindow : Form
     {
         // Messages between the editor and the Property List pane (the numbers Form_PropertyList uses).
         private const int WM_USER = 0x0400;
@@ -51,6 +51,19 @@ namespace EditorHost
             ToolStripMenuItem view = new ToolStripMenuItem("&View");
             view.DropDownItems.Add("&Property List", null, (s, e) => ShowPropertyList());
             _menu.Items.Add(view);
+            ToolStripMenuItem tags = new ToolStripMenuItem("&Tags");
+            AddTagCommands(tags);
+            ToolStripMenuItem events = new ToolStripMenuItem("&Events");
+            AddEventActionCommands(events);
+            AddEventImportExportCommands(events);
+            ToolStripMenuItem import = new ToolStripMenuItem("&Import");
+            AddLanguageCommands(import);
+            AddAddressBookCommands(import);
+            foreach (ToolStripMenuItem menu in new[] { tags, events, import })
+            {
+                if (menu.DropDownItems.Count > 0)
+                    _menu.Items.Add(menu);
+            }
             _status.Items.Add(_statusText);
 
             SplitContainer left = new SplitContainer { Dock = DockStyle.Fill };
@@ -86,6 +99,13 @@ namespace EditorHost
             EditorApp.ScreenChanged += (s, e) => { FillAll(); TellPropertyList(UM_PL_SCREENCHANGE); };
             FillAll();
         }
+
+        // The commands of the jobs, each in its own file beside this one.
+        partial void AddTagCommands(ToolStripMenuItem menu);
+        partial void AddEventActionCommands(ToolStripMenuItem menu);
+        partial void AddEventImportExportCommands(ToolStripMenuItem menu);
+        partial void AddLanguageCommands(ToolStripMenuItem menu);
+        partial void AddAddressBookCommands(ToolStripMenuItem menu);
 
         protected override void OnHandleCreated(EventArgs e)
         {
