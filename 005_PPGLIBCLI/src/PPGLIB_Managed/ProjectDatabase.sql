@@ -43,3 +43,13 @@ CREATE TABLE AlarmActionMsgBox (ActionID INTEGER PRIMARY KEY, Icon INTEGER,
     Text1 TEXT, Text2 TEXT, Text3 TEXT, Text4 TEXT, Text5 TEXT, Text6 TEXT, Text7 TEXT, Text8 TEXT, Text9 TEXT);
 CREATE TABLE AlarmActionMath (ActionID INTEGER PRIMARY KEY, TagID INTEGER, Formula TEXT, FormulaDisplay TEXT, IsHexMode INTEGER,
     ErrorFlagTagID INTEGER, ErrorCodeTagID INTEGER);
+
+-- User messages (MsgID from 1; texts per language in String1 to String9) and the address books of
+-- the mail and FTP actions.
+CREATE TABLE Message (MsgID INTEGER PRIMARY KEY, TextForeColor INTEGER, TextForeBlink INTEGER, TextBackColor INTEGER,
+    TextBackBlink INTEGER, TextFontID INTEGER, TextSize INTEGER, Log INTEGER, LogWriteTo INTEGER, Sound INTEGER, SoundFile TEXT,
+    SoundRepeat INTEGER, String1 TEXT, String2 TEXT, String3 TEXT, String4 TEXT, String5 TEXT, String6 TEXT, String7 TEXT,
+    String8 TEXT, String9 TEXT);
+CREATE TABLE MailAddrBook (MailAddrID INTEGER PRIMARY KEY, Name TEXT, MailAddress TEXT, Language INTEGER);
+CREATE TABLE FTPAddrBook (FTPAddrID INTEGER PRIMARY KEY, ServerName TEXT, ServerAddress TEXT, Path TEXT, PASV INTEGER,
+    Anonymous INTEGER, ID TEXT, Password TEXT);
