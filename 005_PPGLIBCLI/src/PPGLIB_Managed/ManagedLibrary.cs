@@ -163,11 +163,13 @@ namespace PPGLIB_Managed
             }
         }
 
-        //画面番号の入力範囲
+        //画面番号の入力範囲と初期値 (エディタの現在の画面がユーザー画面ならその番号)
         static public void SetScreenNumericUpDown(ref NumericUpDown numericUpDown_ScreenNumber)
         {
             numericUpDown_ScreenNumber.Minimum = 1;
             numericUpDown_ScreenNumber.Maximum = SCREENINFO.USERSCREEN_COUNT;
+            if (1 <= EditorApp.CurrentScreen && EditorApp.CurrentScreen <= SCREENINFO.USERSCREEN_COUNT)
+                numericUpDown_ScreenNumber.Value = EditorApp.CurrentScreen;
         }
 
         #endregion
