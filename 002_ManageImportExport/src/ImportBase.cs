@@ -29,6 +29,7 @@ namespace Manage_ImportExport
         protected string FilePath { get; set; }
         protected ImportFileType FileType { get; set; }
         protected string ErrorMessage { get; set; }
+        protected const string Empty = "";
 
         protected virtual void SetErrorMessage(string message)
         {

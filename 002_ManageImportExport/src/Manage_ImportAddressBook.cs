@@ -690,6 +690,8 @@ namespace Manage_ImportExport
                                         dbCommand.Parameters.AddWithValue("[ID]", item.ID ?? String.Empty);
                                         dbCommand.Parameters.AddWithValue("[Password]", item.Password ?? String.Empty);
                                         dbCommand.ExecuteNonQuery();
+                                        // The new row's ID is taken too, so a later row is moved past it.
+                                        _ftpDict[item.AddrID] = item;
                                     }
                                     catch (Exception)
                                     {
@@ -1150,6 +1152,7 @@ namespace Manage_ImportExport
                                         dbCommand.Parameters.AddWithValue("[NameTagByteSwap]", item.NameTagByteSwap ? -1 : 0);
                                         dbCommand.Parameters.AddWithValue("[MailAddressTagByteSwap]", item.MailAddressByteSwap ? -1 : 0);
                                         dbCommand.ExecuteNonQuery();
+                                        _mailDict[item.AddrID] = item;
                                     }
                                     catch (Exception)
                                     {

@@ -670,6 +670,13 @@ namespace Manage_ImportExport
         {
             try
             {
+                // Waits until the progress dialog is on screen, as the other importers do, so that
+                // CloseOK or CloseError is not called before ShowProgress opens it.
+                while (!this.progressForm.IsShown)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+
                 //Update the message table from the temporary table.
 
                 //Connect acdess.

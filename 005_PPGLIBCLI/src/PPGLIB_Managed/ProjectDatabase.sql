@@ -45,11 +45,13 @@ CREATE TABLE AlarmActionMath (ActionID INTEGER PRIMARY KEY, TagID INTEGER, Formu
     ErrorFlagTagID INTEGER, ErrorCodeTagID INTEGER);
 
 -- User messages (MsgID from 1; texts per language in String1 to String9) and the address books of
--- the mail and FTP actions.
+-- the mail and FTP actions (a mail entry's name or address may be an ASCII tag instead: NameTagID,
+-- MailAddressTagID, 0 for text, with its byte swap).
 CREATE TABLE Message (MsgID INTEGER PRIMARY KEY, TextForeColor INTEGER, TextForeBlink INTEGER, TextBackColor INTEGER,
     TextBackBlink INTEGER, TextFontID INTEGER, TextSize INTEGER, Log INTEGER, LogWriteTo INTEGER, Sound INTEGER, SoundFile TEXT,
     SoundRepeat INTEGER, String1 TEXT, String2 TEXT, String3 TEXT, String4 TEXT, String5 TEXT, String6 TEXT, String7 TEXT,
     String8 TEXT, String9 TEXT);
-CREATE TABLE MailAddrBook (MailAddrID INTEGER PRIMARY KEY, Name TEXT, MailAddress TEXT, Language INTEGER);
+CREATE TABLE MailAddrBook (MailAddrID INTEGER PRIMARY KEY, Name TEXT, MailAddress TEXT, Language INTEGER,
+    NameTagID INTEGER DEFAULT 0, MailAddressTagID INTEGER DEFAULT 0, NameTagByteSwap INTEGER DEFAULT 0, MailAddressTagByteSwap INTEGER DEFAULT 0);
 CREATE TABLE FTPAddrBook (FTPAddrID INTEGER PRIMARY KEY, ServerName TEXT, ServerAddress TEXT, Path TEXT, PASV INTEGER,
     Anonymous INTEGER, ID TEXT, Password TEXT);
