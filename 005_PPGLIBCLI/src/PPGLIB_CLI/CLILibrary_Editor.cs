@@ -71,11 +71,11 @@ namespace PPGLIB_CLI
             return EditorApp.Version;
         }
 
-        //書式文字列の %1, %2 ... を引数で置き換える
+        //書式文字列の %1, %2 ... を引数で置き換える (文字列表にない番号の文字列は引数を後ろに付ける)
         static public string ReplaceFormatString(string format, string[] args)
         {
             for (int i = args.Length; i >= 1; i--)
-                format = format.Replace("%" + i, args[i - 1]);
+                format = format.Contains("%" + i) ? format.Replace("%" + i, args[i - 1]) : format + " " + args[i - 1];
             return format;
         }
 
