@@ -982,7 +982,9 @@ namespace Manage_ImportExport
 
         private void BrowseFileExec()
         {
-            this.openFileDialog_Import.InitialDirectory = ImportBase.GetOpenFileDialogPath(this.textBox_FilePath.Text);
+            // An empty path (none stored yet) has no folder; the dialog then starts in its default.
+            if (this.textBox_FilePath.Text.Length > 0)
+                this.openFileDialog_Import.InitialDirectory = ImportBase.GetOpenFileDialogPath(this.textBox_FilePath.Text);
             if (this.openFileDialog_Import.ShowDialog() == DialogResult.OK)
             {
                 this.textBox_FilePath.Text = this.openFileDialog_Import.FileName;

@@ -98,7 +98,18 @@ namespace Editor
             if (tagsChanged)
                 Current.Tags.Reload();
             if (ProjectChanged != null)
-                ProjectChanged(null, EventArgs.Empty);
+                OnMainWindowThread(() => ProjectChanged(null, EventArgs.Empty));
+        }
+
+        // An import's worker changes the project from its own thread: the notice reaches the main
+        // window on the window's thread, as the editor's window message did.
+        private static void OnMainWindowThread(Action action)
+        {
+            Control window = MainWindow != IntPtr.Zero ? Control.FromHandle(MainWindow) : null;
+            if (window != null && window.InvokeRequired)
+                window.Invoke(action);
+            else
+                action();
         }
 
         // The tags that the objects' tag properties refer to (value type 0x3000, property numbers
