@@ -102,6 +102,8 @@ namespace Manage_ImportExport
                     // closes the section that is open.
                     while ((line = sr.ReadLine()) != null)
                     {
+                        // Schema rows keep their indent, which marks a field row in LoadSchemas.
+                        string untrimmedLine = line;
                         line = line.Trim();
                         // each line will have a mode setting until we stop reading chatacters
 
@@ -163,7 +165,7 @@ namespace Manage_ImportExport
                                 case DomoreImportProgressEnum.eEndUserHeapItems: break;
 
                                 case DomoreImportProgressEnum.eReadSchemas:
-                                    schemaLines.Add(line);
+                                    schemaLines.Add(untrimmedLine);
                                     break;
                                 case DomoreImportProgressEnum.eReadBuildinDataBlocks:
                                 // Built-in and user data blocks are stored with the heap items

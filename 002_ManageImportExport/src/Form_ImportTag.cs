@@ -14,7 +14,7 @@ using Manage_ImportExport.Properties;
 
 namespace Manage_ImportExport
 {
-    public class Form_ImportTag : Form
+    public partial class Form_ImportTag : Form
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.GroupBox groupBox_ImportOption;

@@ -15,6 +15,7 @@ namespace Editor
     }
 
     // A memory area of a controller: its address prefix, access (R or RW), number base and range.
+    // A named memory's addresses are names in the controller (tag or element names), not numbers.
     public class Memory
     {
         public string Type;
@@ -22,6 +23,7 @@ namespace Editor
         public int Base;
         public uint Min;
         public uint Max;
+        public bool Named;
     }
 
     // The controller protocols that the editor knows (protocols.xml).
@@ -43,18 +45,26 @@ namespace Editor
                         NodeMin = (short)((int?)p.Attribute("nodeMin") ?? 0),
                         NodeMax = (short)((int?)p.Attribute("nodeMax") ?? 0),
                         Ethernet = (int?)p.Attribute("ethernet") == 1,
-                        Memories = p.Elements("Memory").Select(m => new Memory
-                        {
-                            Type = (string)m.Attribute("type"),
-                            ReadOnly = (string)m.Attribute("access") == "R",
-                            Base = (int?)m.Attribute("base") ?? 10,
-                            Min = (uint)m.Attribute("min"),
-                            Max = (uint)m.Attribute("max"),
-                        }).ToList(),
+                        Memories = p.Elements("Memory").Select(MakeMemory).ToList(),
                     }).ToList();
                 }
                 return _all;
             }
+        }
+
+        // The range is written in the memory's number base; a named memory has none.
+        private static Memory MakeMemory(XElement m)
+        {
+            int numberBase = (int?)m.Attribute("base") ?? 10;
+            return new Memory
+            {
+                Type = (string)m.Attribute("type"),
+                ReadOnly = (string)m.Attribute("access") == "R",
+                Base = numberBase,
+                Min = m.Attribute("min") != null ? System.Convert.ToUInt32((string)m.Attribute("min"), numberBase) : 0,
+                Max = m.Attribute("max") != null ? System.Convert.ToUInt32((string)m.Attribute("max"), numberBase) : 0,
+                Named = (int?)m.Attribute("named") == 1,
+            };
         }
 
         public static Protocol Find(int id)

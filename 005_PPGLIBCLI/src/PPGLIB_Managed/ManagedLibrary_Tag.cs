@@ -260,6 +260,7 @@ namespace PPGLIB_Managed
                     nBase = (byte)memory.Base,
                     nAddrMin = memory.Min,
                     nAddrMax = memory.Max,
+                    bNickname = memory.Named ? 1 : 0,
                 });
             }
             return true;

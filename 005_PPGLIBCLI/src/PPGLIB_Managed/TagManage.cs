@@ -90,6 +90,12 @@ namespace PPGLIB_Managed
                 || EditorApp.Current.Tags.Find(tagName) != null;
         }
 
+        //セッションのタグ (名前で、大文字・小文字を区別しない。無ければ null)
+        public TAGINFO FindTag(string tagName)
+        {
+            return _tagList.FirstOrDefault(tag => string.Compare(tag.TagName, tagName, true) == 0);
+        }
+
         //空いているタグ番号 (無ければ -1)
         public short GetNewTagID()
         {
