@@ -12,6 +12,9 @@ namespace Manage_ImportExport
     {
         private ProgressBar progressBar;
         private Button button_Cancel;
+        //ワーカーが表示される前に閉じたときの結果 (表示されたときに閉じる)
+        private readonly object closeLock = new object();
+        private DialogResult pendingResult = DialogResult.None;
 
         public Form_ImportProgress()
         {
@@ -60,7 +63,18 @@ namespace Manage_ImportExport
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
-            IsShown = true;
+            DialogResult pending;
+            lock (closeLock)
+            {
+                IsShown = true;
+                pending = pendingResult;
+                pendingResult = DialogResult.None;
+            }
+            // The worker finished before the window was shown.
+            if (pending != DialogResult.None)
+            {
+                CloseWith(pending);
+            }
         }
 
         //ワーカーから閉じる
@@ -76,6 +90,14 @@ namespace Manage_ImportExport
 
         private void CloseWith(DialogResult result)
         {
+            lock (closeLock)
+            {
+                if (!IsShown)
+                {
+                    pendingResult = result;
+                    return;
+                }
+            }
             if (InvokeRequired)
             {
                 Invoke(new Action<DialogResult>(CloseWith), result);
