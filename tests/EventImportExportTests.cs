@@ -122,10 +122,11 @@ INSERT INTO FTPAddrBook VALUES (1, 'Archive', 'ftp.example.com', '/reports', 1, 
             }
         }
 
-        // Exports the open project's events as the dialog does (Manage_ExportEvent); the file's path.
+        // Exports the open project's events as the dialog does (Manage_ExportEvent), into the project's
+        // folder; the file's path.
         static string Export(ManagedLibrary library, bool isSimple, ExportEventActionTypeArgs actionTypes)
         {
-            string folder = Path.Combine(Path.GetTempPath(), "evx_" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(EditorApp.Current.Folder, "export");
             Directory.CreateDirectory(folder);
             bool result = false;
             List<string> shown = ShownMessages.During(() =>
@@ -199,7 +200,8 @@ INSERT INTO FTPAddrBook VALUES (1, 'Archive', 'ftp.example.com', '/reports', 1, 
             return info.GetType().Name + " " + string.Join(" ", members.OrderBy(m => m));
         }
 
-        static string[] Events_(ManagedLibrary library)
+        // The project's events, described.
+        static string[] Described(ManagedLibrary library)
         {
             return EventManage.LoadEventDictonary(library.ConnectionString).Values.OrderBy(e => e.AlarmID).Select(Describe).ToArray();
         }
@@ -240,6 +242,11 @@ INSERT INTO FTPAddrBook VALUES (1, 'Archive', 'ftp.example.com', '/reports', 1, 
                 workbook.Write(stream);
         }
 
+        static string[] Lines(string log)
+        {
+            return log.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
         // A column of the sheet's rows whose EventNo matches the pattern.
         static List<string> Column(List<string> sheet, string eventNo, int column)
         {
@@ -253,13 +260,13 @@ INSERT INTO FTPAddrBook VALUES (1, 'Archive', 'ftp.example.com', '/reports', 1, 
             string path;
             using (ManagedLibrary library = Open(Events + AddressBooks))
             {
-                events = Events_(library);
+                events = Described(library);
                 path = Export(library, false, AllActions);
             }
             using (ManagedLibrary library = Open(AddressBooks))
             {
                 Assert.Equal("", Import(library, path, false, AllActions));
-                Assert.Equal(events, Events_(library));
+                Assert.Equal(events, Described(library));
             }
         }
 
@@ -288,7 +295,7 @@ INSERT INTO FTPAddrBook VALUES (1, 'Archive', 'ftp.example.com', '/reports', 1, 
             using (ManagedLibrary library = Open(""))
             {
                 Assert.Equal("", Import(library, path, false, AllActions));
-                Assert.Equal(events, Events_(library));
+                Assert.Equal(events, Described(library));
             }
         }
 
@@ -310,7 +317,7 @@ INSERT INTO AlarmActionTag VALUES (2101, 13, 0, '99', 4, 0), (2201, 10, 0, '-5',
             string path;
             using (ManagedLibrary library = Open(rows))
             {
-                events = Events_(library).Take(9).ToArray();
+                events = Described(library).Take(9).ToArray();
                 path = Export(library, false, AllActions);
             }
             List<string> sheet = Sheet(path);
@@ -322,8 +329,8 @@ INSERT INTO AlarmActionTag VALUES (2101, 13, 0, '99', 4, 0), (2201, 10, 0, '-5',
             // The event whose compare type has no text is logged; the rest arrive as they were.
             using (ManagedLibrary library = Open(""))
             {
-                Assert.Equal(1, Import(library, path, false, AllActions).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Length);
-                Assert.Equal(events, Events_(library));
+                Assert.Single(Lines(Import(library, path, false, AllActions)));
+                Assert.Equal(events, Described(library));
             }
         }
 
@@ -334,7 +341,7 @@ INSERT INTO AlarmActionTag VALUES (2101, 13, 0, '99', 4, 0), (2201, 10, 0, '-5',
             string[] events;
             using (ManagedLibrary library = Open(Events + AddressBooks))
             {
-                events = Events_(library);
+                events = Described(library);
                 path = Export(library, false, AllActions);
             }
             // 10's condition names no tag of the project; 15's third tag (Level, U16) says S16.
@@ -343,10 +350,10 @@ INSERT INTO AlarmActionTag VALUES (2101, 13, 0, '99', 4, 0), (2201, 10, 0, '-5',
 
             using (ManagedLibrary library = Open(AddressBooks))
             {
-                string[] log = Import(library, path, false, AllActions).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] log = Lines(Import(library, path, false, AllActions));
                 Assert.Equal(2, log.Length);
                 Assert.EndsWith("TagName not found.", log[0]);
-                Assert.Equal(events.Where(e => !e.StartsWith("10 ") && !e.StartsWith("15 ")), Events_(library));
+                Assert.Equal(events.Where(e => !e.StartsWith("10 ") && !e.StartsWith("15 ")), Described(library));
             }
         }
 
@@ -367,7 +374,7 @@ INSERT INTO AlarmActionScreenChange VALUES (101, -1), (102, -2), (103, -3), (104
 
             using (ManagedLibrary library = Open(""))
             {
-                Assert.Single(Import(library, path, false, AllActions).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries));
+                Assert.Single(Lines(Import(library, path, false, AllActions)));
                 Dictionary<int, EventInfo> events = EventManage.LoadEventDictonary(library.ConnectionString);
                 Assert.Equal(new[] { 1 }, events.Keys);
                 Assert.Equal(new[] { -1, -2, -3, 2 }, Enumerable.Range(0, 4).Select(i => ((EventActionInfo_ScreenChange)events[1].GetActionInfo(i)).ScreenChange));
@@ -393,8 +400,7 @@ INSERT INTO AlarmActionScreenChange VALUES (101, -1), (102, -2), (103, -3), (104
             // Import: the other actions are left out; an event left without actions is logged.
             using (ManagedLibrary library = Open(AddressBooks))
             {
-                string[] log = Import(library, path, false, new ExportEventActionTypeArgs(true, true, false, false, false, false, false, false, false, false, false))
-                    .Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] log = Lines(Import(library, path, false, new ExportEventActionTypeArgs(true, true, false, false, false, false, false, false, false, false, false)));
                 Assert.Equal(2, log.Length);
                 Dictionary<int, EventInfo> events = EventManage.LoadEventDictonary(library.ConnectionString);
                 Assert.Equal(new[] { 10, 11, 13, 15 }, events.Keys.OrderBy(k => k));
@@ -410,7 +416,7 @@ INSERT INTO AlarmActionScreenChange VALUES (101, -1), (102, -2), (103, -3), (104
             string[] events;
             using (ManagedLibrary library = Open(Events + AddressBooks))
             {
-                events = Events_(library);
+                events = Described(library);
                 path = Export(library, false, AllActions);
             }
             string existing = @"
@@ -421,12 +427,12 @@ INSERT INTO AlarmActionBacklight VALUES (1001, 1), (2001, 1);
 ";
             using (ManagedLibrary library = Open(existing + AddressBooks))
             {
-                string[] before = Events_(library);
-                Assert.Single(Import(library, path, false, AllActions).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries));
-                Assert.Equal(events.Skip(1).Concat(before).OrderBy(e => int.Parse(e.Split(' ')[0])), Events_(library));
+                string[] before = Described(library);
+                Assert.Single(Lines(Import(library, path, false, AllActions)));
+                Assert.Equal(events.Skip(1).Concat(before).OrderBy(e => int.Parse(e.Split(' ')[0])), Described(library));
 
                 Assert.Equal("", Import(library, path, true, AllActions));
-                Assert.Equal(events.Concat(before.Skip(1)).OrderBy(e => int.Parse(e.Split(' ')[0])), Events_(library));
+                Assert.Equal(events.Concat(before.Skip(1)).OrderBy(e => int.Parse(e.Split(' ')[0])), Described(library));
             }
         }
     }
