@@ -95,8 +95,7 @@ INSERT INTO AlarmActionFTP VALUES (1602, '1', '1' || char(10) || '6' || char(9) 
 
         // The address books the mail and FTP actions send to (each project has its own).
         const string AddressBooks = @"
-INSERT INTO MailAddrBook VALUES (1, 'Operator', 'operator@example.com', 0);
-INSERT INTO MailAddrBook VALUES (2, 'Maintenance', 'maintenance@example.com', 1);
+INSERT INTO MailAddrBook (MailAddrID, Name, MailAddress, Language) VALUES (1, 'Operator', 'operator@example.com', 0), (2, 'Maintenance', 'maintenance@example.com', 1);
 INSERT INTO FTPAddrBook VALUES (1, 'Archive', 'ftp.example.com', '/reports', 1, 1, '', '');
 ";
 
