@@ -195,7 +195,8 @@ namespace System.Data.OleDb
             try
             {
                 Execute(sqlite, "CREATE TABLE " + Quote(table) + " (" + string.Join(", ", columns) + ");");
-                using (SqliteCommand command = sqlite.CreateCommand())
+                SqliteCommand command = JetDatabase.NewCommand(sqlite);
+                try
                 {
                     command.CommandText = "INSERT INTO " + Quote(table) + " VALUES (" + string.Join(", ", names.Select((n, i) => "@p" + i)) + ");";
                     foreach (object[] row in rows)
@@ -207,6 +208,10 @@ namespace System.Data.OleDb
                         }
                         command.ExecuteNonQuery();
                     }
+                }
+                finally
+                {
+                    JetDatabase.Release(command);
                 }
                 Execute(sqlite, "RELEASE jetcopy;");
             }
@@ -312,10 +317,15 @@ namespace System.Data.OleDb
 
         private static void Execute(SqliteConnection sqlite, string sql)
         {
-            using (SqliteCommand command = sqlite.CreateCommand())
+            SqliteCommand command = JetDatabase.NewCommand(sqlite);
+            try
             {
                 command.CommandText = sql;
                 command.ExecuteNonQuery();
+            }
+            finally
+            {
+                JetDatabase.Release(command);
             }
         }
     }

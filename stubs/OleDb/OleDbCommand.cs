@@ -72,9 +72,14 @@ namespace System.Data.OleDb
                     return CopyInto(match.Groups["file"].Value.Replace("''", "'"), match.Groups["table"].Value, reader);
                 }
             }
-            using (SqliteCommand command = Prepare(CommandText))
+            SqliteCommand command = Prepare(CommandText);
+            try
             {
                 return command.ExecuteNonQuery();
+            }
+            finally
+            {
+                JetDatabase.Release(command);
             }
         }
 
@@ -142,7 +147,7 @@ namespace System.Data.OleDb
                 sql = "SELECT " + match.Groups["rest"].Value + " LIMIT " + match.Groups["count"].Value + ";";
             }
             bool isDefinition = definition.IsMatch(sql);
-            SqliteCommand command = connection.Sqlite.CreateCommand();
+            SqliteCommand command = JetDatabase.NewCommand(connection.Sqlite);
             int index = 0;
             command.CommandText = tokens.Replace(sql, token =>
             {

@@ -151,16 +151,19 @@ namespace System.Data.OleDb
             else
             {
                 var list = new List<string>();
-                using (var command = Sqlite.CreateCommand())
+                SqliteCommand command = JetDatabase.NewCommand(Sqlite);
+                command.CommandText = "SELECT name FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%';";
+                SqliteDataReader reader = command.ExecuteReader();
+                try
                 {
-                    command.CommandText = "SELECT name FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%';";
-                    using (var reader = command.ExecuteReader())
+                    while (reader.Read())
                     {
-                        while (reader.Read())
-                        {
-                            list.Add(reader.GetString(0));
-                        }
+                        list.Add(reader.GetString(0));
                     }
+                }
+                finally
+                {
+                    JetDatabase.Release(command, reader);
                 }
                 names = list;
             }
@@ -298,10 +301,38 @@ namespace System.Data.OleDb
 
         internal void Execute(string sql)
         {
-            using (var command = Sqlite.CreateCommand())
+            SqliteCommand command = NewCommand(Sqlite);
+            try
             {
                 command.CommandText = sql;
                 command.ExecuteNonQuery();
+            }
+            finally
+            {
+                Release(command);
+            }
+        }
+
+        // An import's worker thread and the window's thread use the same connection (Jet's are
+        // free-threaded): SQLite's connection keeps a list of its commands, which is changed only
+        // under its lock.
+        internal static SqliteCommand NewCommand(SqliteConnection sqlite)
+        {
+            lock (sqlite)
+            {
+                return sqlite.CreateCommand();
+            }
+        }
+
+        internal static void Release(SqliteCommand command, SqliteDataReader reader = null)
+        {
+            lock (command.Connection)
+            {
+                if (reader != null)
+                {
+                    reader.Dispose();
+                }
+                command.Dispose();
             }
         }
 

@@ -43,8 +43,7 @@ namespace System.Data.OleDb
 
         public void Dispose()
         {
-            reader.Dispose();
-            command.Dispose();
+            JetDatabase.Release(command, reader);
         }
 
         internal int FieldCount
