@@ -340,6 +340,14 @@ namespace Manage_PropertyList
             return true;
         }
 
+        // Mono centres a dialog on its owner without keeping it on the screen, as Windows does.
+        protected override void OnShown(EventArgs e)
+        {
+            System.Drawing.Rectangle area = Screen.FromControl(this).WorkingArea;
+            Location = new System.Drawing.Point(Math.Max(area.Left, Math.Min(Left, area.Right - Width)), Math.Max(area.Top, Math.Min(Top, area.Bottom - Height)));
+            base.OnShown(e);
+        }
+
         private void Form_LineTrendGraphPen_Load(object sender, EventArgs e)
         {
 
@@ -463,10 +471,11 @@ namespace Manage_PropertyList
         {
             // OK is also the AcceptButton, so Enter goes through the same check. The dialog closes
             // with OK only when verification passes.
+            // Setting DialogResult closes the dialog: Close() would, under Mono, first validate
+            // every pen row and ask to delete the empty last one.
             if (VerifyExec())
             {
                 this.DialogResult = System.Windows.Forms.DialogResult.OK;
-                Close();
             }
         }
 

@@ -117,6 +117,14 @@ namespace Manage_PropertyList
             }
         }
 
+        // Mono centres a dialog on its owner without keeping it on the screen, as Windows does.
+        protected override void OnShown(EventArgs e)
+        {
+            System.Drawing.Rectangle area = Screen.FromControl(this).WorkingArea;
+            Location = new System.Drawing.Point(Math.Max(area.Left, Math.Min(Left, area.Right - Width)), Math.Max(area.Top, Math.Min(Top, area.Bottom - Height)));
+            base.OnShown(e);
+        }
+
         private bool VerifyProperty()
         {
             if (listBox_Current.Items.Count <= 0)

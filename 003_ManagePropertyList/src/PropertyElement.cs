@@ -506,9 +506,10 @@ namespace Manage_PropertyList
             }
         }
 
+        //子の行も更新する (呼び出し側は自分の行だけのとき false を渡す)
         public void UpdateRow()
         {
-            UpdateRow(false);
+            UpdateRow(true);
         }
 
         //行の表示を更新する (isRefreshTree_OnSave: 子の行も更新してグリッドを描き直す)

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace Manage_PropertyList
 {
     /// <summary> アニメーションビットマップの1コマ (コマ番号 0～15 と画像の設定) </summary>
-    public class PropertyElementArrayItem_AnimationBitmap : PropertyElementArrayItem
+    public class PropertyElementArrayItem_AnimationBitmap : PropertyElementArrayItem, IComparable
     {
         /// <summary> コマ番号の検査 (重複など)。null の間はすべて受け付ける (sender, value, isShowErrorDlg, owner) </summary>
         public delegate bool VerifyNumberDelegate(PropertyElementArrayItem_AnimationBitmap sender, uint value, bool isShowErrorDlg, IWin32Window owner);
@@ -25,6 +25,15 @@ namespace Manage_PropertyList
         public PropertyElementArrayItem_AnimationBitmap()
             : base()
         {
+        }
+
+        //コマ番号の順 (UIAnimationBitmapEdit の並べ替え)
+        public int CompareTo(object obj)
+        {
+            PropertyElementArrayItem_AnimationBitmap item = obj as PropertyElementArrayItem_AnimationBitmap;
+            if (item == null)
+                throw new ArgumentException();
+            return Number.CompareTo(item.Number);
         }
 
         /// <summary> コマ番号 </summary>

@@ -202,6 +202,7 @@ namespace Manage_PropertyList
                 this.transparentElement.Checked = true;
                 this.backColorElement.ColorValue = 255;
                 this.alignElement.Value = PPGLIB_Managed.UIAlignment_Selector.AlignmentType.MiddleCenter;
+                this.noteElement.Value = "";
                 this.noteElement.Text = "";
 
             }

@@ -16,8 +16,9 @@ namespace Manage_PropertyList
             ItemList = null;
             MainGrid = null;
             // This collection is bound to the list view, so Clear and Add on it change the
-            // selection shown in the list view.
-            listSelectedIndexCollection = new ListView.SelectedIndexCollection(listView_ItemList);
+            // selection shown in the list view (the list view's own collection: under Mono a
+            // second SelectedIndexCollection keeps a selection of its own).
+            listSelectedIndexCollection = listView_ItemList.SelectedIndices;
         }
 
         #region 編集内容
@@ -51,6 +52,14 @@ namespace Manage_PropertyList
         }
 
         #endregion
+
+        // Mono centres a dialog on its owner without keeping it on the screen, as Windows does.
+        protected override void OnShown(EventArgs e)
+        {
+            System.Drawing.Rectangle area = Screen.FromControl(this).WorkingArea;
+            Location = new System.Drawing.Point(Math.Max(area.Left, Math.Min(Left, area.Right - Width)), Math.Max(area.Top, Math.Min(Top, area.Bottom - Height)));
+            base.OnShown(e);
+        }
 
         private void UIArrayItemEditForm_Load(object sender, EventArgs e)
         {

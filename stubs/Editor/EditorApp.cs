@@ -97,6 +97,21 @@ namespace Editor
             Modified = Modified || modified;
             if (tagsChanged)
                 Current.Tags.Reload();
+            // Changes made in a row (a list editor's OK writes every item of the object) are told
+            // once, when the program is idle again.
+            if (!_changePending)
+            {
+                _changePending = true;
+                Application.Idle += RaiseProjectChanged;
+            }
+        }
+
+        private static bool _changePending;
+
+        private static void RaiseProjectChanged(object sender, EventArgs e)
+        {
+            Application.Idle -= RaiseProjectChanged;
+            _changePending = false;
             if (ProjectChanged != null)
                 ProjectChanged(null, EventArgs.Empty);
         }

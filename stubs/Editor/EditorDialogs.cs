@@ -113,6 +113,11 @@ namespace Editor
                 list.Items.Add(symbol);
             Button ok;
             Form form = ListDialog("Symbol Factory", list, out ok);
+            // Shown without a modal loop, so a set DialogResult doesn't close it: OK, Cancel and a
+            // double click close it themselves.
+            ok.Click += (s, e) => form.Close();
+            ((Button)form.CancelButton).Click += (s, e) => form.Close();
+            list.DoubleClick += (s, e) => { if (form.DialogResult == DialogResult.OK) form.Close(); };
             form.FormClosed += (s, e) =>
             {
                 if (form.DialogResult == DialogResult.OK && list.SelectedItem != null)

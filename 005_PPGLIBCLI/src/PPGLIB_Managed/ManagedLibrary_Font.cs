@@ -33,6 +33,12 @@ namespace PPGLIB_Managed
         //フォント表に登録して番号を返す (baseFontID)
         public bool EZH_PPG_SetFont(ref int baseFontID, string name, int size, int bold, int italic, int underLine, int strikeOut, int fontType)
         {
+            //名前のないフォント (フォント表にない番号から読んだもの) は 0 のまま
+            if (name == null)
+            {
+                baseFontID = 0;
+                return true;
+            }
             baseFontID = EditorApp.Current.AddFont(new FontEntry { Name = name, Size = size, Bold = bold, Italic = italic, Underline = underLine, StrikeOut = strikeOut, FontType = fontType });
             return true;
         }

@@ -168,11 +168,14 @@ namespace PPGLIB_Managed
             SetTagID(tagID);
         }
 
-        //タグを設定する (SelectedTagChanged は起きない)
+        //タグを設定する (変わったときは SelectedTagChanged が起きる: ペン編集はそれで行の有効を決める)
         public void SetTagID(int tagID)
         {
+            bool changed = _tagID != (short)tagID;
             _tagID = (short)tagID;
             ShowTag();
+            if (changed)
+                OnSelectedTagChanged();
         }
 
         //グループ・IOタイプに合うプロジェクトのタグを名前順に並べる
