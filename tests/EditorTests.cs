@@ -11,6 +11,7 @@ using Editor;
 using Manage_PropertyList;
 using PPGLIB_Managed;
 using Xunit;
+using static Tests.PropertyListTests;
 
 namespace Tests
 {
@@ -53,8 +54,6 @@ namespace Tests
   <Screen number='3' name='Alarms'/>
 </Project>";
 
-        const int UM_PL_SELOBJCHANGE = 0x0400 + 0x551;
-
         // Opens the project (with its bitmaps <2> and <3>) and, over a main window, the pane as the
         // View > Property List command does.
         static void WithPane(Action<Form, List<ScreenObject>> test)
@@ -72,22 +71,6 @@ namespace Tests
                 pane.Bounds = new Rectangle(940, 0, 320, 640);
                 test(pane, project.FindScreen(1).Objects);
             }
-        }
-
-        static ObjDefine Select(Form pane, ScreenObject obj)
-        {
-            EditorApp.Select(new List<ScreenObject> { obj });
-            ManagedLibrary.SendMessage(pane.Handle, UM_PL_SELOBJCHANGE, 0, 0);
-            UIPropertyGrid grid = (UIPropertyGrid)pane.GetType().GetField("uiPropertyGrid", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pane);
-            grid.IsReadOnly = false;
-            return (ObjDefine)grid.GetItemsContainer();
-        }
-
-        static PropertyElement Row(ObjDefine sheet, string name)
-        {
-            Func<PropertyElement, IEnumerable<PropertyElement>> all = null;
-            all = e => new[] { e }.Concat(e.Children.SelectMany(c => all(c)));
-            return all(sheet.RootElement).First(e => e.Name == name);
         }
 
         static T Field<T>(object owner, string name)
@@ -152,12 +135,6 @@ namespace Tests
         {
             list.SelectedIndices.Clear();
             list.SelectedIndices.Add(index);
-        }
-
-        // The control a cell edits with, made as when the cell is clicked.
-        static Control EditControl(PropertyElement row)
-        {
-            return (Control)row.ValueCell.GetType().GetMethod("GetEditControl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(row.ValueCell, null);
         }
 
         static object Invoke(object target, string method, params object[] args)

@@ -54,7 +54,7 @@ namespace Tests
 
         // Selects the objects in the editor, tells the pane as the main window does and returns
         // what the pane's grid shows.
-        static ObjDefine Select(Form pane, params ScreenObject[] objects)
+        internal static ObjDefine Select(Form pane, params ScreenObject[] objects)
         {
             EditorApp.Select(objects.ToList());
             ManagedLibrary.SendMessage(pane.Handle, UM_PL_SELOBJCHANGE, 0, 0);
@@ -63,7 +63,7 @@ namespace Tests
             return (ObjDefine)grid.GetItemsContainer();
         }
 
-        static PropertyElement Row(ObjDefine sheet, string name)
+        internal static PropertyElement Row(ObjDefine sheet, string name)
         {
             Func<PropertyElement, IEnumerable<PropertyElement>> all = null;
             all = e => new[] { e }.Concat(e.Children.SelectMany(c => all(c)));
@@ -71,7 +71,7 @@ namespace Tests
         }
 
         // The control a row's cell edits with, made as when the row is clicked.
-        static Control EditControl(PropertyElement row)
+        internal static Control EditControl(PropertyElement row)
         {
             return (Control)row.ValueCell.GetType().GetMethod("GetEditControl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(row.ValueCell, null);
         }
