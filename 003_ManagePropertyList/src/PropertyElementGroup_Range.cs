@@ -32,11 +32,6 @@ namespace Manage_PropertyList
         /// the tag alone (float for a float tag, decimal otherwise).
         /// </summary>
         protected PropertyElementGroup_TotalFractDigits _totalFractGroup = null;
-        /// <summary>
-        /// False until all selected objects are loaded; before that, stored values are not fitted
-        /// into the tag's range.
-        /// </summary>
-        protected bool _Load_Range = false;
 
         public PropertyElementGroup_Range()
             : base()
@@ -90,12 +85,6 @@ namespace Manage_PropertyList
                 _totalFractGroup = totalFractGroup;
             }
             SetFormatMode();
-        }
-
-        public override void OnLoadComplete_AllSelectedObjects()
-        {
-            base.OnLoadComplete_AllSelectedObjects();
-            _Load_Range = true;
         }
 
         /// <summary>
@@ -164,79 +153,6 @@ namespace Manage_PropertyList
         {
             SetControlsVisible();
             SetFormatMode();
-            if (_Load_Range)
-            {
-                FitValuesIntoTagRange();
-            }
-        }
-
-        /// <summary>
-        /// Values outside the tag data type's range are moved to its nearest limit, and an integer
-        /// tag drops fractions (105.5 becomes 105), object by object (a dialog copy has no object:
-        /// its own values are fitted). Nothing is changed while no tag, or tags of mixed types, are
-        /// set.
-        /// </summary>
-        protected void FitValuesIntoTagRange()
-        {
-            if (_manageLIB == null || AssociatedTagElement == null ||
-                AssociatedTagElement.IndeterminateTagDataType)
-            {
-                return;
-            }
-            TagDataType dataType = GetTagDataType();
-            if (dataType < TagDataType.Discrete || dataType >= TagDataType.MaxCount)
-            {
-                return;
-            }
-            decimal min = ToDecimalLimit(_manageLIB.TagMinValue(dataType));
-            decimal max = ToDecimalLimit(_manageLIB.TagMaxValue(dataType));
-            bool isInteger = (dataType != TagDataType.Float);
-
-            FitValueIntoRange(rangeMinElement, min, max, isInteger);
-            FitValueIntoRange(rangeMaxElement, min, max, isInteger);
-        }
-
-        internal static void FitValueIntoRange(PropertyElement_Numeric target, decimal min, decimal max, bool isInteger)
-        {
-            if (target.ObjDef == null)
-            {
-                target.Value = FitValue(target.Value, min, max, isInteger);
-                target.UpdateRow(false);
-                return;
-            }
-
-            foreach (ObjDefine obj in target.ObjDef.GetObjDefineList())
-            {
-                decimal value = target.GetValueToObjDef(obj);
-                decimal newValue = FitValue(value, min, max, isInteger);
-                if (newValue != value)
-                {
-                    // Written to this object only; the other selected objects keep their values.
-                    obj.SetProperty_Numeric(target.DispID, newValue, target.Index, false);
-                    target.SetIsChangeValueOn();
-                }
-            }
-            target.LoadElementValue();
-            target.UpdateRow(false);
-        }
-
-        protected static decimal FitValue(decimal value, decimal min, decimal max, bool isInteger)
-        {
-            if (isInteger)
-            {
-                value = Math.Floor(value);
-            }
-            return Math.Min(Math.Max(value, min), max);
-        }
-
-        /// <summary>
-        /// The float limits (about 3.4E38) lie beyond decimal; they are cut to decimal's range.
-        /// </summary>
-        internal static decimal ToDecimalLimit(double value)
-        {
-            if (value >= (double)decimal.MaxValue) return decimal.MaxValue;
-            if (value <= (double)decimal.MinValue) return decimal.MinValue;
-            return (decimal)value;
         }
 
         /// <summary>
@@ -270,14 +186,19 @@ namespace Manage_PropertyList
             return true;
         }
 
-        protected override PropertyElementGroup_TagAssociated MakeAssociatedProps()
+        protected PropertyElementGroup_Range NewGroup()
         {
-            PropertyElementGroup_Range newGroup = new PropertyElementGroup_Range()
+            return new PropertyElementGroup_Range()
             {
                 DispID_Root = DispID_Root,
                 DispID_Min = DispID_Min,
                 DispID_Max = DispID_Max
             };
+        }
+
+        protected override PropertyElementGroup_TagAssociated MakeAssociatedProps()
+        {
+            PropertyElementGroup_Range newGroup = NewGroup();
             newGroup.InitElementGroup(_manageLIB);
             newGroup.Define();
             return newGroup;
@@ -285,22 +206,17 @@ namespace Manage_PropertyList
 
         public override PropertyElementGroup GetDuplicateGroup()
         {
-            PropertyElementGroup_Range newGroup = new PropertyElementGroup_Range()
-            {
-                DispID_Root = DispID_Root,
-                DispID_Min = DispID_Min,
-                DispID_Max = DispID_Max,
-                IsMultiEdit_SingleTypeOnly = IsMultiEdit_SingleTypeOnly,
-                IsDuplicatedGroup = true
-            };
+            PropertyElementGroup_Range newGroup = NewGroup();
+            newGroup.IsMultiEdit_SingleTypeOnly = IsMultiEdit_SingleTypeOnly;
+            newGroup.IsDuplicatedGroup = true;
             newGroup.InitElementGroup(_manageLIB);
             newGroup.Define();
             return newGroup;
         }
 
         /// <summary>
-        /// Copies the enable state and both values. A dialog copy then fits them into the range of
-        /// its own tag and takes its format.
+        /// Copies the enable state and both values. A dialog copy then takes the format of its own
+        /// tag.
         /// </summary>
         public override void MoveElementsValue(PropertyElementGroup fromGroup)
         {
@@ -318,9 +234,7 @@ namespace Manage_PropertyList
 
                 if (IsDuplicatedGroup || DuplicateFrom != null)
                 {
-                    _Load_Range = true;
                     SetFormatMode();
-                    FitValuesIntoTagRange();
                 }
             }
         }

@@ -39,11 +39,6 @@ namespace Manage_PropertyList
         /// the tag alone (float for a float tag, decimal otherwise).
         /// </summary>
         protected PropertyElementGroup_TotalFractDigits _totalFractGroup = null;
-        /// <summary>
-        /// False until all selected objects are loaded; before that, stored PLC values are not
-        /// fitted into the tag's range.
-        /// </summary>
-        protected bool _Load_Scaling = false;
 
         public PropertyElementGroup_Scaling()
             : base()
@@ -106,12 +101,6 @@ namespace Manage_PropertyList
                 _totalFractGroup = totalFractGroup;
             }
             SetFormatMode();
-        }
-
-        public override void OnLoadComplete_AllSelectedObjects()
-        {
-            base.OnLoadComplete_AllSelectedObjects();
-            _Load_Scaling = true;
         }
 
         protected TagDataType GetTagDataType()
@@ -190,38 +179,6 @@ namespace Manage_PropertyList
         {
             SetControlsVisible();
             SetFormatMode();
-            if (_Load_Scaling)
-            {
-                FitValuesIntoTagRange();
-            }
-        }
-
-        /// <summary>
-        /// PLC values outside the tag data type's range are moved to its nearest limit, and an
-        /// integer tag drops fractions of all four values (105.5 becomes 105), object by object (a
-        /// dialog copy has no object: its own values are fitted). Display values are otherwise
-        /// left as they are. Nothing is changed while no tag, or tags of mixed types, are set.
-        /// </summary>
-        protected void FitValuesIntoTagRange()
-        {
-            if (_manageLIB == null || AssociatedTagElement == null ||
-                AssociatedTagElement.IndeterminateTagDataType)
-            {
-                return;
-            }
-            TagDataType dataType = GetTagDataType();
-            if (dataType < TagDataType.Discrete || dataType >= TagDataType.MaxCount)
-            {
-                return;
-            }
-            decimal min = PropertyElementGroup_Range.ToDecimalLimit(_manageLIB.TagMinValue(dataType));
-            decimal max = PropertyElementGroup_Range.ToDecimalLimit(_manageLIB.TagMaxValue(dataType));
-            bool isInteger = (dataType != TagDataType.Float);
-
-            PropertyElementGroup_Range.FitValueIntoRange(scalePLC1Element, min, max, isInteger);
-            PropertyElementGroup_Range.FitValueIntoRange(scaleDisplay1Element, decimal.MinValue, decimal.MaxValue, isInteger);
-            PropertyElementGroup_Range.FitValueIntoRange(scalePLC2Element, min, max, isInteger);
-            PropertyElementGroup_Range.FitValueIntoRange(scaleDisplay2Element, decimal.MinValue, decimal.MaxValue, isInteger);
         }
 
         protected PropertyElementGroup_Scaling NewGroup()
@@ -259,7 +216,7 @@ namespace Manage_PropertyList
 
         /// <summary>
         /// Copies the enable state and the four values. A dialog copy then takes the format of its
-        /// own tag and fits the PLC values into its range.
+        /// own tag.
         /// </summary>
         public override void MoveElementsValue(PropertyElementGroup fromGroup)
         {
@@ -277,9 +234,7 @@ namespace Manage_PropertyList
 
                 if (IsDuplicatedGroup || DuplicateFrom != null)
                 {
-                    _Load_Scaling = true;
                     SetFormatMode();
-                    FitValuesIntoTagRange();
                 }
             }
         }
