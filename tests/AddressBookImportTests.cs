@@ -202,6 +202,39 @@ namespace Tests
             Assert.NotNull(EditorApp.Current.Tags.Find("TEMP"));
         }
 
+        // A file whose first line is not "RTID MAP" ends at once as invalid, without tags; a
+        // progress window still open after 5 s is closed as the user would and fails the test.
+        [Fact]
+        public void AFileThatIsNotAMapEndsAtOnceAsInvalid()
+        {
+            Open();
+            string path = File("hello.map", "hello world\r\nA,x,1,5\r\n");
+            bool leftOpen = false;
+            Timer timer = new Timer { Interval = 5000 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form_ImportProgress progress in Application.OpenForms.OfType<Form_ImportProgress>().ToList())
+                {
+                    leftOpen = true;
+                    progress.Close();
+                }
+            };
+            timer.Start();
+            string log;
+            try
+            {
+                log = LogOf(() => ImportEntivity.ImportEntivityMap(IntPtr.Zero, 3, path));
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+
+            Assert.False(leftOpen);
+            Assert.Equal("Import Error. Please check import file.\r\n", log);
+            Assert.Empty(Rows("SELECT TagID FROM Tag WHERE TagID > 3"));
+        }
+
         // A row whose ID is taken gets the lowest free ID, also past the rows this import adds;
         // both books without a header row (an FTP book of 6 columns, a mail book of 4).
         [Fact]

@@ -416,8 +416,7 @@ namespace Manage_ImportExport
 
                     // リストの始まり前なら、フォーマットエラー
                     BackgroundExecResult = ImportExecResult.Error_InvalidFile;
-                    // Returns without CloseOK; the progress form stays open until the user closes
-                    // it, and the caller reports the result as an invalid file.
+                    progressForm.CloseError();
                     return;
                 }
 
