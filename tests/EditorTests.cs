@@ -137,17 +137,6 @@ namespace Tests
             list.SelectedIndices.Add(index);
         }
 
-        static object Invoke(object target, string method, params object[] args)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                MethodInfo info = type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (info != null)
-                    return info.Invoke(target, args);
-            }
-            throw new MissingMethodException(method);
-        }
-
         // Types into a text cell and commits it as Enter does.
         static void TypeText(PropertyElement row, string text)
         {
@@ -161,16 +150,6 @@ namespace Tests
         {
             ((NumericUpDown)EditControl(row)).Value = value;
             Invoke(row.ValueCell, "ValueChangedExec", true);
-        }
-
-        // Picks an item of a combo cell's list as a click does.
-        static void Choose(PropertyElement row, string text)
-        {
-            ListView list = (ListView)EditControl(row);
-            ListViewItem item = list.Items.Cast<ListViewItem>().First(i => i.Text == text);
-            list.SelectedIndices.Clear();
-            list.SelectedIndices.Add(item.Index);
-            Invoke(row.ValueCell, "OnSelectedIndexChanged");
         }
 
         // The element of a list editor's item, by its row name.
@@ -300,6 +279,26 @@ namespace Tests
             });
         }
 
+        // A click in the list shows that item, whichever row of the editor's grid is current.
+        [Fact]
+        public void TheListEditorShowsTheClickedItemWhicheverRowIsCurrent()
+        {
+            WithPane((pane, objects) =>
+            {
+                ObjDefine sheet = Select(pane, objects[1]);
+                Edit<UIMultiStateIndicatorEdit>(sheet, "Edit Messages", dialog =>
+                {
+                    SelectListRow(ItemListView(dialog), 0);
+                    UIPropertyGrid editor = Field<UIPropertyGrid>(dialog, "uiPropertyGrid_Editor");
+                    DataGridView view = Field<DataGridView>(editor, "dataGridView_Grid");
+                    view.CurrentCell = view.Rows[ItemRow(Items(dialog)[0], "Font Size").Row.RowIndex].Cells[0];
+                    SelectListRow(ItemListView(dialog), 1);
+                    Assert.Same(Items(dialog)[1], editor.GetItemsContainer());
+                    Click(dialog, "button_Cancel");
+                });
+            });
+        }
+
         [Fact]
         public void AnimationBitmapEditorNumbersFramesAndRefusesAnEmptyList()
         {
@@ -348,6 +347,8 @@ namespace Tests
                 List<string> before = Props(recipe);
                 Edit<UISingleRecipeEditForm>(sheet, "Single Recipe", dialog =>
                 {
+                    foreach (string button in new[] { "button_Add", "button_Delete", "button_Up", "button_Down", "button_OK" })
+                        Assert.True(dialog.ClientRectangle.Contains(Field<Button>(dialog, button).Bounds), button);
                     TypeText(ItemRow(Items(dialog)[0], "Value"), "120");
                     Click(dialog, "button_Cancel");
                 });
@@ -381,30 +382,35 @@ namespace Tests
                 File.WriteAllText(Path.Combine(EditorApp.Current.RecipeFolder, "Batch.csv"), "");
                 ObjDefine sheet = Select(pane, recipe);
 
-                Timer answer = new Timer { Interval = 100 };
-                answer.Tick += (s, e) =>
+                // The sheet dialog, answered with the list's only sheet and OK, or with Cancel.
+                Action<string> switchAnswering = button =>
                 {
-                    Form dialog = new ArrayList(Application.OpenForms).Cast<Form>().FirstOrDefault(f => f.Text == "Recipe Sheet");
-                    if (dialog == null)
-                        return;
-                    answer.Stop();
-                    ListBox sheets = AllControls(dialog).OfType<ListBox>().First();
-                    Assert.Equal(new[] { "Batch" }, sheets.Items.Cast<string>());
-                    sheets.SelectedIndex = 0;
-                    AllControls(dialog).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                    Timer answer = new Timer { Interval = 100 };
+                    answer.Tick += (s, e) =>
+                    {
+                        Form dialog = new ArrayList(Application.OpenForms).Cast<Form>().FirstOrDefault(f => f.Text == "Recipe Sheet");
+                        if (dialog == null)
+                            return;
+                        answer.Stop();
+                        ListBox sheets = AllControls(dialog).OfType<ListBox>().First();
+                        Assert.Equal(new[] { "Batch" }, sheets.Items.Cast<string>());
+                        sheets.SelectedIndex = 0;
+                        AllControls(dialog).OfType<Button>().First(b => b.Text == button).PerformClick();
+                    };
+                    answer.Start();
+                    Choose(Row(sheet, "Recipe"), "Multiple Source");
+                    answer.Dispose();
                 };
-                answer.Start();
-                Choose(Row(sheet, "Recipe"), "Multiple Source");
-                answer.Dispose();
+                switchAnswering("Cancel");
+                Assert.Equal(0, recipe.GetLong(10694, 0));
+                Assert.True(Row(sheet, "Single Recipe").Row.IsRowVisible);
+
+                switchAnswering("OK");
                 Assert.Equal(1, recipe.GetLong(10694, 0));
-                Assert.True(Row(sheet, "Recipe Sheet").IsElementVisible);
+                Assert.Equal("Batch", recipe.GetString(27079, 0));
+                Assert.Equal("Batch", Row(sheet, "Recipe Sheet").ValueCell.Text);
                 Assert.True(Row(sheet, "Recipe Sheet").Row.IsRowVisible);
                 Assert.False(Row(sheet, "Single Recipe").Row.IsRowVisible);
-
-                ComboBox sheetCombo = (ComboBox)AllControls(EditControl(Row(sheet, "Recipe Sheet"))).OfType<ComboBox>().First();
-                sheetCombo.SelectedIndex = 0;
-                Invoke(EditControl(Row(sheet, "Recipe Sheet")), "CallValidatingSheet");
-                Assert.Equal("Batch", recipe.GetString(27079, 0));
             });
         }
 
@@ -486,6 +492,9 @@ namespace Tests
                     ListView columns = Field<ListView>(dialog, "listView_Column");
                     Assert.Equal(new[] { "Cursor Icon", "Confirm Status Icon", "Row No", "Activated Date/Time", "Alarm No", "Message",
                         "Confirm Status Text", "Deactivated Date/Time", "Confirmed Date/Time" }, columns.Items.Cast<ListViewItem>().Select(i => i.Text));
+                    columns.Items[5].Checked = false;
+                    Application.DoEvents();
+                    Assert.True(columns.Items[5].Checked);
                     columns.Items[6].Selected = true;
                     Click(dialog, "button_Column_Up");
                     columns.Items[2].Checked = false;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -27,6 +28,7 @@ namespace Tests
   </Screen>
 </Project>";
 
+        const int UM_PL_SCREENCHANGE = 0x0400 + 0x550;
         const int UM_PL_SELOBJCHANGE = 0x0400 + 0x551;
         const int UM_PLN_STARTSETPROPERTY = 0x0400 + 0x572;
         const int UM_PLN_ENDSETPROPERTY = 0x0400 + 0x573;
@@ -74,6 +76,27 @@ namespace Tests
         internal static Control EditControl(PropertyElement row)
         {
             return (Control)row.ValueCell.GetType().GetMethod("GetEditControl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(row.ValueCell, null);
+        }
+
+        internal static object Invoke(object target, string method, params object[] args)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                MethodInfo info = type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (info != null)
+                    return info.Invoke(target, args);
+            }
+            throw new MissingMethodException(method);
+        }
+
+        // Picks an item of a combo cell's list as a click does.
+        internal static void Choose(PropertyElement row, string text)
+        {
+            ListView list = (ListView)EditControl(row);
+            ListViewItem item = list.Items.Cast<ListViewItem>().First(i => i.Text == text);
+            list.SelectedIndices.Clear();
+            list.SelectedIndices.Add(item.Index);
+            Invoke(row.ValueCell, "OnSelectedIndexChanged");
         }
 
         // Types a number into the row's text cell and commits it as Enter does (answering the
@@ -146,6 +169,66 @@ namespace Tests
                 UITagControl tags = (UITagControl)EditControl(Row(Select(pane, objects[0]), "Data Display Tag"));
                 ComboBox combo = (ComboBox)typeof(UITagControl).GetField("comboBox_TagSelect", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tags);
                 Assert.Equal(new[] { "Level" }, combo.Items.Cast<object>().Select(o => o.ToString()));
+            });
+        }
+
+        // Each filter, picked in the Filter row's drop-down, rebuilds the rows from inside that
+        // drop-down; Mono is left holding no disposed drop-down (its next click reads the one it holds).
+        [Fact]
+        public void TheFilterRowFiltersTheRowsFromItsDropDown()
+        {
+            WithPane((pane, main, objects) =>
+            {
+                ObjDefine sheet = Select(pane, objects[0]);
+                PropertyInfo capture = typeof(Application).GetProperty("KeyboardCapture", BindingFlags.Static | BindingFlags.NonPublic);
+                foreach (string filter in new[] { "Color", "Text", "Tag", "All" })
+                {
+                    PropertyElement row = Row(sheet, "Filter");
+                    row.ValueCell.ShowEditControl(pane.RectangleToScreen(new Rectangle(100, 90, 150, 19)), System.Windows.Forms.Screen.PrimaryScreen);
+                    Choose(row, filter);
+                    ToolStrip held = (ToolStrip)capture.GetValue(null, null);
+                    Assert.True(held == null || !held.IsDisposed);
+                    Assert.Equal(filter == "Color", sheet.GridRows.Any(r => r.Name == "Text Color") && sheet.GridRows.All(r => r.Name != "Left"));
+                }
+                Assert.Contains(sheet.GridRows, r => r.Name == "Left");
+            });
+        }
+
+        // A screen change clears the rows while the current cell sits below hidden ones.
+        [Fact]
+        public void AScreenChangeClearsTheRowsWhicheverCellIsCurrent()
+        {
+            WithPane((pane, main, objects) =>
+            {
+                pane.Bounds = new Rectangle(940, 0, 320, 640);
+                ObjDefine sheet = Select(pane, objects[1]);
+                DataGridView view = (DataGridView)typeof(UIPropertyGrid).GetField("dataGridView_Grid", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sheet.Grid);
+                view.CurrentCell = view.Rows[Row(sheet, "Text Color").Row.RowIndex].Cells[0];
+                EditorApp.Select(new List<ScreenObject>());
+                ManagedLibrary.SendMessage(pane.Handle, UM_PL_SCREENCHANGE, 0, 0);
+                Assert.IsType<ObjDefine_Screen>(sheet.Grid.GetItemsContainer());
+            });
+        }
+
+        // Lock disables the object's rows but Lock and Filter, also when the object is selected
+        // again; unlocked, they are enabled again.
+        [Fact]
+        public void LockDisablesTheObjectsRowsUntilUnlocked()
+        {
+            WithPane((pane, main, objects) =>
+            {
+                ObjDefine sheet = Select(pane, objects[0]);
+                Row(sheet, "Lock").ValueCell.Checked = true;
+                Assert.False(Row(sheet, "Left").Row.IsEnable);
+                Assert.False(Row(sheet, "Data Display Tag").Row.IsEnable);
+
+                sheet = Select(pane, objects[0]);
+                Assert.False(Row(sheet, "Left").Row.IsEnable);
+                Assert.True(Row(sheet, "Lock").Row.IsEnable && Row(sheet, "Filter").Row.IsEnable);
+
+                Row(sheet, "Lock").ValueCell.Checked = false;
+                Assert.True(Row(sheet, "Left").Row.IsEnable);
+                Assert.True(Row(sheet, "Data Display Tag").Row.IsEnable);
             });
         }
     }

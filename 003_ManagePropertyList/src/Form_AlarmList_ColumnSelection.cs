@@ -253,6 +253,9 @@ namespace Manage_PropertyList
                 // Overriding NewValue cancels any uncheck before it takes effect, so Message
                 // cannot be hidden.
                 e.NewValue = CheckState.Checked;
+                // Mono does not honour NewValue: the item is checked again once the click is done.
+                ListViewItem item = listView_Column.Items[e.Index];
+                BeginInvoke(new MethodInvoker(() => item.Checked = true));
             }
         }
 

@@ -169,6 +169,10 @@ namespace Manage_PropertyList
             set
             {
                 _IsEnable_Lock = value;
+                if (Row != null)
+                {
+                    Row.IsEnable = IsEnable;
+                }
                 foreach (PropertyElement child in Children)
                 {
                     child.IsEnable_Lock = value;

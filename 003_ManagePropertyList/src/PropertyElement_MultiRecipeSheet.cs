@@ -119,7 +119,7 @@ namespace Manage_PropertyList
         {
             PropertyGridCell_MultiRecipeSheet cell = ValueCell as PropertyGridCell_MultiRecipeSheet;
             if (cell != null)
-                return cell.ShowRecipeSheetDialog();
+                return cell.ShowRecipeSheetDialog(true);
             else
                 return true;
         }

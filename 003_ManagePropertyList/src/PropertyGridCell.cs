@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 using PPGLIB_CLI;
@@ -524,6 +525,13 @@ namespace Manage_PropertyList
                 _dropDown.Closed -= new ToolStripDropDownClosedEventHandler(dropDown_Closed);
                 _dropDown.LostFocus -= new EventHandler(dropDown_LostFocus);
 
+                // Mono keeps a closed drop-down as its keyboard capture until the next click, which
+                // then reads its handle: it lets go of it before it is disposed.
+                PropertyInfo capture = typeof(Application).GetProperty("KeyboardCapture", BindingFlags.Static | BindingFlags.NonPublic);
+                if ((capture != null) && (capture.GetValue(null, null) == _dropDown))
+                {
+                    capture.SetValue(null, null, null);
+                }
                 _dropDown.Dispose();
                 _dropDown = null;
             }

@@ -108,8 +108,8 @@ namespace Manage_PropertyList
 
 
         /// <summary>
-        /// Returns true whenever the editor exists, even if the dialog was cancelled. Value is
-        /// updated only when isNotifyUpdate is set and the dialog returns true.
+        /// Returns the dialog's result (false when it is cancelled). Value is updated only when
+        /// isNotifyUpdate is set and the dialog returns true.
         /// </summary>
         public bool ShowRecipeSheetDialog(bool isNotifyUpdate = false)
         {
@@ -130,7 +130,7 @@ namespace Manage_PropertyList
                         NotifyGridValueChanged(null);
                     }
                 }
-                return true;
+                return ret;
             }
             return false;
         }

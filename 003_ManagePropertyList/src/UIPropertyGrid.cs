@@ -164,6 +164,12 @@ namespace Manage_PropertyList
 				{
 					dataGridView_Grid.SelectedRows[0].Selected = false;
 				}
+				// So is the current cell (Mono moves it while the rows go, and throws below hidden rows).
+				if ((dataGridView_Grid.CurrentCell != null)
+					&& (dataGridView_Grid.CurrentCell.RowIndex >= _Rows.Count))
+				{
+					dataGridView_Grid.CurrentCell = null;
+				}
 
 				RowCount = _Rows.Count;
 

@@ -58,12 +58,22 @@ namespace Manage_PropertyList
             | System.Windows.Forms.AnchorStyles.Right));
             this.uiPropertyGrid_Editor.Location = new System.Drawing.Point(396, 23);
             // 
+            // button_Add
+            // 
+            this.button_Add.Location = new System.Drawing.Point(11, 325);
+            // 
+            // button_Delete
+            // 
+            this.button_Delete.Location = new System.Drawing.Point(70, 325);
+            // 
             // button_Up
             // 
+            this.button_Up.Location = new System.Drawing.Point(133, 325);
             this.button_Up.Click += new System.EventHandler(this.button_Up_Click);
             // 
             // button_Down
             // 
+            this.button_Down.Location = new System.Drawing.Point(165, 325);
             this.button_Down.Click += new System.EventHandler(this.button_Down_Click);
             // 
             // columnHeader_No
