@@ -194,6 +194,22 @@ namespace Tests
             });
         }
 
+        // Once a text row's editor has closed, its text box no longer holds the focus (Mono would
+        // still send it the keys typed in the pane).
+        [Fact]
+        public void AClosedTextEditorLetsGoOfTheFocus()
+        {
+            WithPane((pane, main, objects) =>
+            {
+                PropertyElement row = Row(Select(pane, objects[0]), "Prefix");
+                row.ValueCell.ShowEditControl(pane.RectangleToScreen(new Rectangle(100, 90, 150, 19)), System.Windows.Forms.Screen.PrimaryScreen);
+                Control box = EditControl(row);
+                Assert.True(box.Focused);
+                row.ValueCell.ClosePullDown();
+                Assert.False(box.Focused);
+            });
+        }
+
         // A screen change clears the rows while the current cell sits below hidden ones.
         [Fact]
         public void AScreenChangeClearsTheRowsWhicheverCellIsCurrent()

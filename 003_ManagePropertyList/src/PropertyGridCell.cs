@@ -930,6 +930,7 @@ namespace Manage_PropertyList
                 // after closing does not reopen it.
                 Grid.StartPullDownTimer(this);
                 Grid.IsEditVisible = false;
+                Grid.Focus();
                 Grid.EditClose(0, 0);
             }
         }
