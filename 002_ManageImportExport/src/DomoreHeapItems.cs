@@ -21,11 +21,15 @@ namespace Manage_ImportExport
             }
 
             /// <summary>
-            /// The row needs at least 3 cells. A shorter row throws, and nothing here catches it.
+            /// The row needs at least 3 cells. A shorter row gives null.
             /// </summary>
             protected static DomoreHeapItems GetInstance(string line)
             {
                 string[] tokens = line.Split(new char[] { ',' });
+                if (tokens.Length < 3)
+                {
+                    return null;
+                }
                 string name = tokens[0];
                 string schemaType = tokens[2];
                 DomoreHeapItems newInstance = new DomoreHeapItems() { Name = name, SchemaType = schemaType };
