@@ -125,12 +125,17 @@ namespace Manage_ImportExport
                             sr.ReadLine();
                             progress = DomoreImportProgressEnum.eReadUserDataBlocks;
                         }
+                        else if (line.StartsWith("#BEGIN DM_BUILTIN_HEAP_ITEMS"))
+                        {
+                            //Just ignore this line
+                            sr.ReadLine();
+                            progress = DomoreImportProgressEnum.eReadBuildinHeapItems;
+                        }
                         else if (line.StartsWith("#BEGIN DM_USER_HEAP_ITEMS"))
                         {
                             //Just ignore this line
                             sr.ReadLine();
-                            // There is no #BEGIN case for built-in heap items, so those lines go
-                            // to whichever section is still current.
+                            // Built-in heap items have their own #BEGIN case above.
                             progress = DomoreImportProgressEnum.eReadUserHeapItems;
                         }
                         else if (line.StartsWith("#BEGIN DM_NICKNAMES"))
@@ -148,6 +153,7 @@ namespace Manage_ImportExport
                                 case DomoreImportProgressEnum.eReadSchemas: progress = DomoreImportProgressEnum.eEndSchemas; break;
                                 case DomoreImportProgressEnum.eReadBuildinDataBlocks: progress = DomoreImportProgressEnum.eEndBuildinDataBlocks; break;
                                 case DomoreImportProgressEnum.eReadUserDataBlocks: progress = DomoreImportProgressEnum.eEndUserDataBlocks; break;
+                                case DomoreImportProgressEnum.eReadBuildinHeapItems: progress = DomoreImportProgressEnum.eEndBuildinHeapItems; break;
                                 case DomoreImportProgressEnum.eReadUserHeapItems: progress = DomoreImportProgressEnum.eEndUserHeapItems; break;
                                 case DomoreImportProgressEnum.eReadNickNames: progress = DomoreImportProgressEnum.eEndNickNames; break;
                             }
@@ -171,6 +177,7 @@ namespace Manage_ImportExport
                                 // Built-in and user data blocks are stored with the heap items
                                 // because their rows share the same name and schema-type columns.
                                 case DomoreImportProgressEnum.eReadUserDataBlocks:
+                                case DomoreImportProgressEnum.eReadBuildinHeapItems:
                                 case DomoreImportProgressEnum.eReadUserHeapItems:
                                     heapLines.Add(line);
                                     break;
@@ -201,9 +208,8 @@ namespace Manage_ImportExport
             // Parse the NicknameList for invalid lines
             //
             int i = 0;
-            // A row with the wrong number of columns is reported here but stays in NicknameList.
-            // GetInstance later reads tokens 0 to 4, so a row with fewer than 5 cells will throw
-            // there.
+            // A row with the wrong number of columns is reported here. GetInstance later reads
+            // tokens 0 to 4, so a row with fewer than 5 cells is also removed from NicknameList.
             while (i < NicknameList.Count)
             {
                 string line = "";
@@ -224,6 +230,7 @@ namespace Manage_ImportExport
                 {
                     string msg = "Error: Expected 5 Columns but found " + cellcount + " [" + line + "]";
                     this.ErrorMessageList.Add(msg);
+                    if (cellcount < 5) NicknameList.RemoveAt(--i);
                     continue;
                 }
             }
