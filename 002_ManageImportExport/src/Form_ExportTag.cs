@@ -805,8 +805,9 @@ namespace Manage_ImportExport
                         manageTag.Close();
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    _manageLIB.ErrorMessageBox_OK(ex.Message);
                 }
                 return result;
             }
@@ -878,8 +879,9 @@ namespace Manage_ImportExport
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    _manageLIB.ErrorMessageBox_OK(ex.Message);
                 }
                 return result;
             }
