@@ -601,7 +601,7 @@ namespace Manage_ImportExport
 
             // Index 0 is "-Default-". Any format other than C-more needs a real device, so the
             // first one is picked. This needs at least two items, or setting index 1 throws.
-            if ((this.comboBox_Format.SelectedIndex > 0) && (this.comboBox_Device.SelectedIndex == 0) && (this.comboBox_Device.Items.Count > 0))
+            if ((this.comboBox_Format.SelectedIndex > 0) && (this.comboBox_Device.SelectedIndex == 0) && (this.comboBox_Device.Items.Count > 1))
             {
                 this.comboBox_Device.SelectedIndex = 1;
             }
