@@ -320,6 +320,10 @@ namespace Manage_ImportExport
             try
             {
                 convertedText = dbReader[index].ToString();
+                if (convertedText.Length > maxLength)
+                {
+                    throw new Exception(error);
+                }
                 // An empty cell is returned as an empty string without going through the encoder.
                 if (convertedText.Length > 0)
                 {
@@ -449,7 +453,7 @@ namespace Manage_ImportExport
                 target = target.Replace('/', '\\');    // 環境により/がエクスポートされているらしく、変換処理を追加
                 // After slashes are turned into backslashes, doubled backslashes are made single,
                 // so "C:/data//logs" becomes "C:\data\logs\".
-                target = target.Replace(@"\\", @"\");  // /は\\になるので、2つには不要のため1つにする
+                target = target.Substring(0, 1) + target.Substring(1).Replace(@"\\", @"\");  // /は\\になるので、2つには不要のため1つにする
                 // A trailing backslash is added so a file name can be appended straight on.
                 if (ManagedLibrary.StringRight(target, 1) != @"\")
                 {
