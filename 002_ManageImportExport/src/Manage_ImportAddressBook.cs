@@ -350,6 +350,10 @@ namespace Manage_ImportExport
                                             {
                                                 backgroundWorker.CancelAsync();
                                             }
+                                            while (this.backgroundWorker.IsBusy)
+                                            {
+                                                Application.DoEvents();
+                                            }
                                             // A cancel with no background error is reported as
                                             // Error_Cancel. Otherwise the worker's own error is
                                             // passed on.
@@ -458,8 +462,9 @@ namespace Manage_ImportExport
                             }
                             catch (Exception)
                             {
-                                dbCommand.CommandText = (new StringBuilder()).Append("DELETE FROM ").Append(tempTable).Append(";").ToString();
+                                dbCommand.CommandText = (new StringBuilder()).Append("DROP TABLE ").Append(tempTable).Append(";").ToString();
                                 dbCommand.ExecuteNonQuery();
+                                return ImportExecResult.Error_OleDB;
                             }
                         }
                     }
@@ -558,6 +563,8 @@ namespace Manage_ImportExport
 
                             while (reader.Read() == true)
                             {
+                                if (backgroundWorker.CancellationPending)
+                                    break;
                                 FTPAddressStruct_Import item = new FTPAddressStruct_Import();
 
                                 // Each field failure is turned into an exception whose message is
@@ -650,7 +657,8 @@ namespace Manage_ImportExport
                                     // is kept.
                                     try
                                     {
-                                        item.Password = _manageLIB.EZH_Base64Encode(reader["Password"].ToString());
+                                        item.Password = reader["Password"].ToString();
+                                        item.Password = _manageLIB.EZH_Base64Encode(item.Password);
                                     }
                                     catch
                                     {
@@ -862,6 +870,10 @@ namespace Manage_ImportExport
                                         {
                                             if (this.backgroundWorker.IsBusy)
                                                 backgroundWorker.CancelAsync();
+                                            while (this.backgroundWorker.IsBusy)
+                                            {
+                                                Application.DoEvents();
+                                            }
 
                                             if (BackgroundExecResult == ImportExecResult.Success)
                                                 successResult = ImportExecResult.Error_Cancel;
@@ -983,11 +995,12 @@ namespace Manage_ImportExport
                             catch (Exception)
                             {
                                 dbCommand.CommandText = (new StringBuilder())
-                                    .Append("DELETE FROM ")
+                                    .Append("DROP TABLE ")
                                     .Append(tempTable)
                                     .Append(";")
                                     .ToString();
                                 dbCommand.ExecuteNonQuery();
+                                return ImportExecResult.Error_OleDB;
                             }
                         }
                     }
@@ -1058,6 +1071,8 @@ namespace Manage_ImportExport
                             int successCount = 0;
                             while (reader.Read() == true)
                             {
+                                if (backgroundWorker.CancellationPending)
+                                    break;
                                 MailAddressStruct_Import item = new MailAddressStruct_Import();
 
                                 try
