@@ -389,7 +389,11 @@ namespace Manage_ImportExport
                 //Parse messages for Excel to access
                 int count = this.ParseMessageExec(ref result);
                 // Covers both "no valid rows" (0) and a failed parse step (-1).
-                if (count <= 0)
+                if (count >= 0 && result != ImportExecResult.Success)
+                {
+                    //Parse error, keep its result code.
+                }
+                else if (count <= 0)
                 {
                     //No worksheet
                     result = ImportExecResult.Error_EmptyFile;
@@ -684,7 +688,10 @@ namespace Manage_ImportExport
                         this.ParseMessageMain(de);
 
                         //Commit
-                        dbTransaction.Commit();
+                        if (this.BackgroundExecResult == ImportExecResult.Success)
+                        {
+                            dbTransaction.Commit();
+                        }
                     }
 
                     dbConnection.Close();
