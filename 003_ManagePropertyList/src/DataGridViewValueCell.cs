@@ -482,11 +482,15 @@ namespace Manage_PropertyList
                 font = propString;
             }
             string modText;
+            int textWidth;
             try
             {
                 // 文字表示
                 modText = gridCell.Text.Replace("\r\n", "").Replace("\n", "");
                 DrawStringExec(graphics, modText, font, foreColor, textRect, StringAlignment.Near, StringTrimming.EllipsisCharacter, true);
+                // The measurement uses the original text, with line breaks, and runs before the styled
+                // font is disposed. The width is padded by 5 pixels, matching the wide button.
+                textWidth = DataGridViewCell.MeasureTextWidth(graphics, gridCell.Text, font, (int)textRect.Height, TextFormatFlags.Left | TextFormatFlags.EndEllipsis | TextFormatFlags.NoClipping | TextFormatFlags.NoPrefix);
             }
             finally
             {
@@ -496,9 +500,6 @@ namespace Manage_PropertyList
                     propString = null;
                 }
             }
-            // The measurement uses the original text, with line breaks, and runs after the styled
-            // font has been disposed. The width is padded by 5 pixels, matching the wide button.
-            int textWidth = DataGridViewCell.MeasureTextWidth(graphics, gridCell.Text, font, (int)textRect.Height, TextFormatFlags.Left | TextFormatFlags.EndEllipsis | TextFormatFlags.NoClipping | TextFormatFlags.NoPrefix);
             textWidth += 5;
             return textWidth;
         }
