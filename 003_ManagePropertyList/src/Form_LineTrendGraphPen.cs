@@ -296,6 +296,7 @@ namespace Manage_PropertyList
             // legend box to this language. That is why the legends are loaded first. The stored
             // index must be below the number of languages.
             comboBox_Language.SelectedIndex = obj.GetProperty_Long(8696);
+            penControlList.SetEnable();
             LoadComplete = true;
         }
         private void SaveExec(ObjDefine obj)
