@@ -99,6 +99,8 @@ namespace Manage_PropertyList
             objectStyleElement = new PropertyElement_ObjectStyle();
             objectStyleElement.ObjectStyleType = PropertyElement_ObjectStyle.ObjectStyleTypeEnum.Line;
             objectStyleElement.InitObjectStyle(4);
+            objectStyleElement.OnLoadComplete += new EventHandler(objectStyleElement_OnLoadComplete);
+            objectStyleElement.OnElementValueChanged += new EventHandler(objectStyleElement_OnElementValueChanged);
             AddDefine(generalElement, objectStyleElement, "Object Style", 9844, 0); // DISPID_Style
 
             // (続く)共通設定の読み込み
