@@ -345,7 +345,7 @@ namespace Manage_PropertyList
         {
             if (_ColorAndDecorationDict != null)
             {
-                _ColorAndDecorationDict.SetColor(key, _ColorAndDecorationDict.GetColor(key));
+                _ColorAndDecorationDict.SetColor(key, GetGrayScaleColor(_ColorAndDecorationDict.GetColor(key)));
             }
         }
         #endregion
