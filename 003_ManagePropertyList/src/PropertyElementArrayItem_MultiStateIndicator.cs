@@ -40,9 +40,8 @@ namespace Manage_PropertyList
             PropertyElementArrayItem_MultiStateIndicator item
                     = obj as PropertyElementArrayItem_MultiStateIndicator;
             if (item == null) throw new ArgumentException();
-            // Unset entries always sort last, and among themselves every comparison returns 1, so
-            // their order follows no rule.
-            if (!this.IsSet) return 1;
+            // Unset entries always sort last and compare as equal among themselves.
+            if (!this.IsSet) return item.IsSet ? 1 : 0;
             if (!item.IsSet) return -1;
             return base.CompareTo(obj);
         }
