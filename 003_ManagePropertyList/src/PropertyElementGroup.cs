@@ -20,6 +20,8 @@ namespace Manage_PropertyList
 
         protected PropertyElementGroup _duplicateFrom;
 
+        private bool _isShowErrorDlg = true;
+
 
         // Constructor
 
@@ -172,12 +174,13 @@ namespace Manage_PropertyList
         {
             // Stops at the first element that fails, selects its row, and leaves the rest of the
             // tree unchecked.
+            _isShowErrorDlg = isShowErrorDlg;
             return VerifyElement(RootElement);
         }
 
         protected virtual bool VerifyElement(PropertyElement target)
         {
-            if (!target.VerifyElement(null, true))
+            if (!target.VerifyElement(null, _isShowErrorDlg))
             {
                 target.RowSelect();
                 return false;
