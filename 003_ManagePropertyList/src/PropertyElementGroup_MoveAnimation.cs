@@ -261,7 +261,7 @@ namespace Manage_PropertyList
             PL_TagValidateEventArgs tagE = args as PL_TagValidateEventArgs;
             // When the tag's data type is mixed, the scale limits are asked for again with ranges
             // taken from the newly chosen tag before it is accepted.
-            if (sender == this.pointTagElement && pointTagElement.IndeterminateTagDataType)
+            if (sender == this.pointTagElement && tagE != null && pointTagElement.IndeterminateTagDataType)
             {
                 using (Form_SetAssociatedProperties form = new Form_SetAssociatedProperties())
                 {
@@ -337,7 +337,7 @@ namespace Manage_PropertyList
                     this.xAxisTagElement.TagID = castGroup.xAxisTagElement.TagID;
                     this.yAxisTagElement.TagID = castGroup.yAxisTagElement.TagID;
                 }
-                if (pointAnimeGroupElement != null && castGroup.pointAnimeGroupElement != null)
+                if (pointAnimeTypeElement != null && castGroup.pointAnimeTypeElement != null)
                     this.pointAnimeTypeElement.Checked = castGroup.pointAnimeTypeElement.Checked;
                 if(pointTagElement != null && castGroup.pointTagElement != null)
                     this.pointTagElement.TagID = castGroup.pointTagElement.TagID;
