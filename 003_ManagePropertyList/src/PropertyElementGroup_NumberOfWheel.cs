@@ -99,7 +99,8 @@ namespace Manage_PropertyList
                         if (dataTypeElement != null)
                         {
                             if (AssociatedTagElement.SelectedTagDataType == PPGLIB_Managed.TagDataType.DINT ||
-                                AssociatedTagElement.SelectedTagDataType == PPGLIB_Managed.TagDataType.SINT )
+                                AssociatedTagElement.SelectedTagDataType == PPGLIB_Managed.TagDataType.SINT ||
+                                AssociatedTagElement.SelectedTagDataType == PPGLIB_Managed.TagDataType.Libtag)
                             {
                                 if (dataTypeElement.Value == 2)
                                 {
