@@ -329,7 +329,7 @@ namespace Manage_PropertyList
         {
             Manage_PropertyList.PL_TagValidateEventArgs eargs = args as Manage_PropertyList.PL_TagValidateEventArgs;
 
-            if (sender == this.rotationTagElement && this.rotationTagElement.IndeterminateTagDataType)
+            if (eargs != null && sender == this.rotationTagElement && this.rotationTagElement.IndeterminateTagDataType)
             {
                 if (this.rotationScalingGroup.ShowAssociatedPropertiesDialog(eargs.TagID, eargs.Owner) == true)
                 {
