@@ -289,9 +289,8 @@ namespace Manage_PropertyList
                     ObjDef.SetProperty_Long(this, ColorValue, Index);
                     if (withEffect && UseFillEffect)
                     {
-                        // In search mode the effect is written with the same element key as the
-                        // colour.
-                        ObjDef.SetProperty_Long(this, EffectValue, Index);
+                        // In search mode the effect is written with its own effect DispID.
+                        ObjDef.SetProperty_Long(DispID_Effect, EffectValue, Index);
                     }
                 }
                 else
