@@ -153,8 +153,7 @@ namespace Manage_PropertyList
             return (
                 ManagedLibrary.IsClassicFont(fontA.Name) == ManagedLibrary.IsClassicFont(fontB.Name)
                 && fontA.Size == fontB.Size
-                && fontA.dispID == fontB.dispID
-                && fontA.FontID == fontB.FontID);
+                && fontA.dispID == fontB.dispID);
         }
         #endregion
 
