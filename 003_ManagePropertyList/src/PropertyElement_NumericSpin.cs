@@ -152,12 +152,15 @@ namespace Manage_PropertyList
         protected void OffsetValue()
         {
             // When Min is greater than Max, the second check wins and Value ends at Max.
-            if (Value < Min)
-                Value = Min;
-            // Re-entering the Value setter calls this again, but the value is already in range, so
-            // the recursion stops after one step.
-            if (Value > Max)
-                Value = Max;
+            Decimal clamped = _Value;
+            if (clamped < Min)
+                clamped = Min;
+            // Re-entering the Value setter calls this again, but the clamped value no longer
+            // changes, so the recursion stops after one step.
+            if (clamped > Max)
+                clamped = Max;
+            if (clamped != _Value)
+                Value = clamped;
         }
 
         public override void LoadElementValue()
