@@ -358,6 +358,7 @@ namespace Manage_PropertyList
             if (uiPatternSelector != null)
             {
                 uiPatternSelector.ValueChanged -= new EventHandler(uiPatternSelector_ValueChanged);
+                uiPatternSelector.PreviewChanged -= new EventHandler(uiPatternSelector_PreviewChanged);
                 // Clearing the dialog callback stops the shared pattern selector from calling back
                 // into this cell once the drop-down has closed.
                 uiPatternSelector.ShowPatternSettingDlgExec = null;
