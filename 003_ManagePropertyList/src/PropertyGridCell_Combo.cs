@@ -115,6 +115,11 @@ namespace Manage_PropertyList
             IconList.Clear();
             DisposeListView();
             ReleaseDropDown();
+            if (imageList != null)
+            {
+                imageList.Dispose();
+                imageList = null;
+            }
         }
 
         /// <summary>
