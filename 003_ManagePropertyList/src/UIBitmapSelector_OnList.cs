@@ -363,8 +363,8 @@ namespace Manage_PropertyList
             // When the tool is done, its picture is taken from the clipboard and polling stops.
             if (_manageLIB != null && _manageLIB.CheckSymbolFactory() == true)
             {
-                ReadImageFromClipboard();
                 timer_SymbolFactory.Enabled = false;
+                ReadImageFromClipboard();
             }
         }
         #endregion
