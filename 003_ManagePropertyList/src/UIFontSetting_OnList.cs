@@ -336,10 +336,9 @@ namespace Manage_PropertyList
             if (_Validate_FontChanged)
             {
                 bool isDef = (comboBox_Font.SelectedIndex == 0);	// default, 아직은 default 폰트를 지원 하지 않기 때문에 Default 폰트 지정시 부팅언어의 폰트로 설정
-                // Both checks must run before _SelectedFont.Name is replaced below. Otherwise the
-                // size conversion would compare the new font with itself.
+                // The previous-font check must run before _SelectedFont.Name is replaced below.
+                // Otherwise the size conversion would compare the new font with itself.
                 bool preFontIsClassic = ManagedLibrary.IsClassicFont(_SelectedFont.Name);	// 변경전폰트
-                bool crnFontIsClassic = ManagedLibrary.IsClassicFont(comboBox_Font.SelectedItem.ToString());	// 변경폰트
 
                 // 2 marks "Default" and 0 marks a named font.
                 _SelectedFont.FontType = (byte)(isDef ? 2 : 0);
@@ -362,6 +361,7 @@ namespace Manage_PropertyList
                 {
                     _SelectedFont.Name = comboBox_Font.SelectedItem.ToString();
                 }
+                bool crnFontIsClassic = ManagedLibrary.IsClassicFont(_SelectedFont.Name);	// 변경폰트
 
                 // 폰트 변경 작업 : 폰트 종류에 따라 크기가 달라지니까..
                 if (preFontIsClassic && !crnFontIsClassic) // 클래식 폰트에서 넘어갈 때
