@@ -405,15 +405,14 @@ namespace Manage_PropertyList
             {
 				if (_manageLIB.MessageBox_OKCancel_Owner(this, "STRING", 10526) == System.Windows.Forms.DialogResult.OK)
                 {
-                    List<int> orderedIndexList = listView_ItemList.SelectedIndices.Cast<int>().ToList();
-                    // Rows are removed from the highest index down. Each removal moves later items
+                    List<int> orderedIndexList = listView_ItemList.SelectedIndices.Cast<int>().Select(GetItemIndexFromListIndex).ToList();
+                    // Items are removed from the highest ItemList position down. Each removal moves later items
                     // up by one, so going in ascending order would remove the wrong items.
                     orderedIndexList.Sort();
                     orderedIndexList.Reverse();
 
-                    foreach (int listIndex in orderedIndexList)
+                    foreach (int removeIndex in orderedIndexList)
                     {
-                        int removeIndex = GetItemIndexFromListIndex(listIndex);
                         if (removeIndex >= 0 && removeIndex < ItemList.Count)
                         {
                             PropertyElementArrayItem_Recipe removeItem = ItemList[removeIndex] as PropertyElementArrayItem_Recipe;
@@ -474,21 +473,23 @@ namespace Manage_PropertyList
         /// <returns>when succeeded to swap True, or failed it is False.</returns>
         protected override bool SwapItem(int indexA, int indexB)
         {
-            // Both indices are checked against the number of rows shown, but they are then used
-            // directly as ItemList positions.
+            // Both indices are checked against the number of rows shown, and then mapped to
+            // their ItemList positions.
             if (indexA >= 0 && indexA < GetItemListCount() 
                 && indexB >= 0 && indexB < GetItemListCount()  && indexA != indexB)
             {
-                PropertyElementArrayItem_Recipe a = (PropertyElementArrayItem_Recipe)ItemList[indexA];
-                PropertyElementArrayItem_Recipe b = (PropertyElementArrayItem_Recipe)ItemList[indexB];
-                PropertyElementArrayItem_Recipe tmp = (PropertyElementArrayItem_Recipe)ItemList[indexA];
-                ItemList[indexA] = b;
-                ItemList[indexB] = tmp;
+                int itemIndexA = GetItemIndexFromListIndex(indexA);
+                int itemIndexB = GetItemIndexFromListIndex(indexB);
+                PropertyElementArrayItem_Recipe a = (PropertyElementArrayItem_Recipe)ItemList[itemIndexA];
+                PropertyElementArrayItem_Recipe b = (PropertyElementArrayItem_Recipe)ItemList[itemIndexB];
+                PropertyElementArrayItem_Recipe tmp = (PropertyElementArrayItem_Recipe)ItemList[itemIndexA];
+                ItemList[itemIndexA] = b;
+                ItemList[itemIndexB] = tmp;
                 // Index is updated on both items so that each one's stored Index matches its new
                 // position in ItemList.
-                a.Index = indexB;		// swap
+                a.Index = itemIndexB;		// swap
                 a.SetIndexToAllElements();
-                b.Index = indexA;
+                b.Index = itemIndexA;
                 b.SetIndexToAllElements();
 
                 return true;
