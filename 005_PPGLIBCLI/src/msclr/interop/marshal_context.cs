@@ -113,6 +113,7 @@ namespace msclr.interop
             if (disposing)
             {
                 Module1.FreeNativeMemory((void*)_ptr);
+                _ptr = null;
             }
             else
             {
@@ -166,6 +167,7 @@ namespace msclr.interop
                 if (_ip != IntPtr.Zero)
                 {
                     Marshal.FreeHGlobal(_ip);
+                    _ip = IntPtr.Zero;
                 }
             }
             else
@@ -216,6 +218,7 @@ namespace msclr.interop
                 if (_ip != IntPtr.Zero)
                 {
                     Marshal.FreeBSTR(_ip);
+                    _ip = IntPtr.Zero;
                 }
             }
             else
