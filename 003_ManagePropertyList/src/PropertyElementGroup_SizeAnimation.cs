@@ -607,7 +607,7 @@ namespace Manage_PropertyList
         protected bool VerifyXAxisSizeTag(Manage_PropertyList.PropertyElement sender, System.EventArgs args, bool isShowErrorDlg = true)
         {
             Manage_PropertyList.PL_TagValidateEventArgs eargs = args as Manage_PropertyList.PL_TagValidateEventArgs;
-            if (sender == this.xAxisTagElement && this.xAxisTagElement.IndeterminateTagDataType)
+            if (eargs != null && sender == this.xAxisTagElement && this.xAxisTagElement.IndeterminateTagDataType)
             {
                 if (this.xAxisSizeScalingGroup.ShowAssociatedPropertiesDialog(eargs.TagID, eargs.Owner) == true)
                 {
@@ -624,7 +624,7 @@ namespace Manage_PropertyList
         protected bool VerifyYAxisSizeTag(Manage_PropertyList.PropertyElement sender, System.EventArgs args, bool isShowErrorDlg = true)
         {
             Manage_PropertyList.PL_TagValidateEventArgs eargs = args as Manage_PropertyList.PL_TagValidateEventArgs;
-            if (sender == this.yAxisTagElement && this.yAxisTagElement.IndeterminateTagDataType)
+            if (eargs != null && sender == this.yAxisTagElement && this.yAxisTagElement.IndeterminateTagDataType)
             {
                 if (this.yAxisSizeScalingGroup.ShowAssociatedPropertiesDialog(eargs.TagID, eargs.Owner) == true)
                 {
