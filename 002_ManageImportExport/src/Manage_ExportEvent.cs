@@ -469,9 +469,9 @@ namespace Manage_ImportExport
             }
             catch (Exception ex)
             {
-                // Any failure, including one in CREATE TABLE, leaves result false and drops the
-                // exception.
-                ex.ToString();
+                // Any failure, including one in CREATE TABLE, leaves result false and shows the
+                // exception's message.
+                _manageLIB.ErrorMessageBox_OK(ex.Message);
             }
             return result;
         }
@@ -798,7 +798,7 @@ namespace Manage_ImportExport
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                _manageLIB.ErrorMessageBox_OK(ex.Message);
             }
 
             return result;
@@ -2402,7 +2402,7 @@ namespace Manage_ImportExport
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                _manageLIB.ErrorMessageBox_OK(ex.Message);
             }
             return result;
         }
