@@ -373,6 +373,29 @@ namespace Tests
         }
 
         [Fact]
+        public void RecipeEditorDeletesTheChosenRowsWhenAnAddedRowFillsAGap()
+        {
+            WithPane((pane, objects) =>
+            {
+                ScreenObject recipe = objects[3];
+                recipe.Props[ScreenObject.Key(45189, 2)] = "1";
+                recipe.Props[ScreenObject.Key(54652, 2)] = "250";
+                ObjDefine sheet = Select(pane, recipe);
+                Edit<UISingleRecipeEditForm>(sheet, "Single Recipe", dialog =>
+                {
+                    Click(dialog, "button_Add");
+                    ListView list = ItemListView(dialog);
+                    list.SelectedIndices.Clear();
+                    list.SelectedIndices.Add(1);
+                    list.SelectedIndices.Add(2);
+                    Click(dialog, "button_Delete");
+                    Click(dialog, "button_OK");
+                });
+                Assert.Equal(new[] { 3, 0, 0 }, new[] { recipe.GetLong(45189, 0), recipe.GetLong(45189, 1), recipe.GetLong(45189, 2) });
+            });
+        }
+
+        [Fact]
         public void RecipeOfMultipleSourceTakesASheetOfTheProject()
         {
             WithPane((pane, objects) =>
