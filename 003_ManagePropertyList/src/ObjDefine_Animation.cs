@@ -166,7 +166,7 @@ namespace Manage_PropertyList
         protected void SetRotationAndAngleEnable()
         {
             angleElement.SetEnableElement(GetAngleEnable(), false, true);
-            rotationAnimationGroup.RootElement.SetEnableElement(GetRotationEnable(), true, true); //ITR#8197 //OnSetEnableEvent need to be Enable to ensure all child elements are set.
+            rotationAnimationGroup.RootElement.SetEnableElement(GetRotationEnable(), true, true); //OnSetEnableEvent need to be Enable to ensure all child elements are set.
         }
 
         protected List<PropertyElementGroup_Advanced> GetAdvancedGroupList()
@@ -205,13 +205,13 @@ namespace Manage_PropertyList
                     // even if a step throws.
                     ManagedLibrary.BeginUpdate(Grid);
 
-                    SetRotationAndAngleEnable(); //ITR#8218
+                    SetRotationAndAngleEnable();
                     // A mixed selection counts as not advanced, which hides the animation groups.
                     bool isVisible = advancedElement.Checked && !advancedElement.Indeterminate;
                     
                     // This runs before the groups change, because Advanced mode alters whether the
                     // visibility row is shown.
-                    SetVisibilityVisible(); //ITR#8778 //does files with hidden tag for point type //Advanced Mode may effect hide tag , need to call externally
+                    SetVisibilityVisible(); //does files with hidden tag for point type //Advanced Mode may effect hide tag , need to call externally
 
                     moveAnimationGroup.RootElement.SetElementVisible(isVisible, true, false);
                     if (isVisible)
@@ -261,7 +261,7 @@ namespace Manage_PropertyList
         /// Rotation is disabled if this object or any selected animation object refuses it.
         /// Selected objects of other types are ignored.
         /// </summary>
-        protected bool GetRotationEnable()//ITR#8197
+        protected bool GetRotationEnable()
         {
             if (!GetRotationEnable_OnObject())
             {
@@ -284,7 +284,7 @@ namespace Manage_PropertyList
 
         protected virtual bool GetRotationEnable_OnObject()
         {
-            //ITR#8197 Please see the note about OnSetEnable event inside the sub-class.
+            //Please see the note about OnSetEnable event inside the sub-class.
             return true;
         }
 
@@ -292,7 +292,7 @@ namespace Manage_PropertyList
         /// Uses the same rule as rotation: one refusing animation object in the selection disables
         /// the angle row.
         /// </summary>
-        protected bool GetAngleEnable()//ITR#8197
+        protected bool GetAngleEnable()
         {
             if (!GetAngleEnable_OnObject())
             {
@@ -315,7 +315,7 @@ namespace Manage_PropertyList
 
         protected virtual bool GetAngleEnable_OnObject()
         {
-            //ITR#8197 Please see the note about OnSetEnable event inside the sub-class.
+            //Please see the note about OnSetEnable event inside the sub-class.
             return true;
         }
 
@@ -323,7 +323,7 @@ namespace Manage_PropertyList
         /// With Advanced in use, the visibility row follows this object's Advanced value instead of
         /// the base rule.
         /// </summary>
-        protected override bool IsVisibilityVisible() //ITR#8778 
+        protected override bool IsVisibilityVisible()
         {
             if (IsUseAdvanced)
             {

@@ -57,7 +57,7 @@ namespace Manage_PropertyList
             //{↓Indicator Tag
             PropertyElement_Tag onTag = new PropertyElement_Tag(TagGroup.ControlTag, TagIOType.CompleteIO);
             
-            onTag.IsPointup_Name = true;//ITR#11973
+            onTag.IsPointup_Name = true;
             onTag.SearchDispID = 12390;
             AddDefine(generalElement, onTag, "Indicator Tag", 12390);
             //}↑Indicator Tag
@@ -85,14 +85,13 @@ namespace Manage_PropertyList
             //{↓Image Stretching
             var offImgStretch = new PropertyElement();
             AddDefine(offElement, offImgStretch, "Image Stretching", 0, 0, true);
-            //ITR#11097
             //{
             PropertyElement_Bool offAspectElement = new PropertyElement_Bool { Text = "Enable" };
             AddDefine(offImgStretch, offAspectElement, "Lock Aspect Ratio", 4812);
 
             offStretchFitElement = new PropertyElement_Bool { Text = "Enable" };
             AddDefine(offImgStretch, offStretchFitElement, "Stretch to Fit", 4811);
-            offStretchFitElement.OnElementValueChanged += offStretchFitElement_OnElementValueChanged; //ITR#7460
+            offStretchFitElement.OnElementValueChanged += offStretchFitElement_OnElementValueChanged;
             //}
             //}↑Image Stretching
 
@@ -129,14 +128,13 @@ namespace Manage_PropertyList
             //{↓Image Stretching
             var onImgStretch = new PropertyElement();
             AddDefine(onElement, onImgStretch, "Image Stretching", 0, 0, true);
-            //ITR#11097
             //{
             PropertyElement_Bool onAspectElement = new PropertyElement_Bool { Text = "Enable" };
             AddDefine(onImgStretch, onAspectElement, "Lock Aspect Ratio", 4805);
 
             onStretchFitElement = new PropertyElement_Bool { Text = "Enable" };
             AddDefine(onImgStretch, onStretchFitElement, "Stretch to Fit", 4804);
-            onStretchFitElement.OnElementValueChanged += onStretchFitElement_OnElementValueChanged; //ITR#7460
+            onStretchFitElement.OnElementValueChanged += onStretchFitElement_OnElementValueChanged;
             //}
             //}↑Image Stretching
 
@@ -191,10 +189,10 @@ namespace Manage_PropertyList
             AddDefineGroup(actionElement, soundGroup);
             //}↑Sound
 
-            pressDelay.delayElement.OnElementValueChanged += delayElement_OnElementValueChanged; //ITR#7604
+            pressDelay.delayElement.OnElementValueChanged += delayElement_OnElementValueChanged;
             // A change to either delay re-evaluates only the password state, since an enabled
             // press delay disables the password.
-            releaseDelay.delayElement.OnElementValueChanged += delayElement_OnElementValueChanged; //ITR#7604
+            releaseDelay.delayElement.OnElementValueChanged += delayElement_OnElementValueChanged;
 
             //}↑Option
 
@@ -206,7 +204,7 @@ namespace Manage_PropertyList
 
         protected void SetEvent_OffRowSelected(PropertyElement target)
         {
-            target.OnRowSelected += offBitmapGroupElement_OnRowSelected; //ITR#7548 //bitmap on element can also write bit value now
+            target.OnRowSelected += offBitmapGroupElement_OnRowSelected; //bitmap on element can also write bit value now
 
             foreach (PropertyElement child in target.Children)
                 SetEvent_OffRowSelected(child);
@@ -214,7 +212,7 @@ namespace Manage_PropertyList
 
         protected void SetEvent_OnRowSelected(PropertyElement target)
         {
-            target.OnRowSelected += onBitmapGroupElement_OnRowSelected; //ITR#7548 //bitmap on element can also write bit value now
+            target.OnRowSelected += onBitmapGroupElement_OnRowSelected; //bitmap on element can also write bit value now
 
             foreach (PropertyElement child in target.Children)
                 SetEvent_OnRowSelected(child);
@@ -224,13 +222,13 @@ namespace Manage_PropertyList
         {
             get
             {
-                return true; //ITR#7548 //for button bitmap
+                return true; //for button bitmap
             }
         }
 
         void onBitmapGroupElement_OnRowSelected(object sender, EventArgs e)
         {
-            if (IsEnable_WriteOnOffValue()) //ITR#7548
+            if (IsEnable_WriteOnOffValue())
             {
                 WriteObjectValue(1);//ON
             }
@@ -238,7 +236,7 @@ namespace Manage_PropertyList
 
         void offBitmapGroupElement_OnRowSelected(object sender, EventArgs e)
         {
-            if (IsEnable_WriteOnOffValue()) //ITR#7548
+            if (IsEnable_WriteOnOffValue())
             {
                 WriteObjectValue(0);//OFF
             }
@@ -262,24 +260,24 @@ namespace Manage_PropertyList
             SetPasswordEnable();
         }
 
-        void offStretchFitElement_OnElementValueChanged(object sender, EventArgs e) //ITR#7460
+        void offStretchFitElement_OnElementValueChanged(object sender, EventArgs e)
         {
             SetOffAlignmentEnable();
         }
 
-        protected void SetOffAlignmentEnable() //ITR#7460
+        protected void SetOffAlignmentEnable()
         {
             bool isEnable = (!offStretchFitElement.Checked && !offStretchFitElement.Indeterminate);
 
             offAlignElement.SetEnableElement(isEnable, false, true);
         }
 
-        void onStretchFitElement_OnElementValueChanged(object sender, EventArgs e) //ITR#7460
+        void onStretchFitElement_OnElementValueChanged(object sender, EventArgs e)
         {
             SetOnAlignmentEnable();
         }
 
-        protected void SetOnAlignmentEnable() //ITR#7460
+        protected void SetOnAlignmentEnable()
         {
             bool isEnable = (!onStretchFitElement.Checked && !onStretchFitElement.Indeterminate);
 
@@ -297,7 +295,7 @@ namespace Manage_PropertyList
         /// Momentary Off. For example, types {1,2} enable it and types {1,3} disable it. An empty
         /// list leaves it enabled.
         /// </summary>
-        protected void SetDelayEnable() //ITR#11687
+        protected void SetDelayEnable()
         {
             if (objectTypeElement != null && releaseDelay != null)
             {
@@ -335,7 +333,7 @@ namespace Manage_PropertyList
 
             int value = objectTypeElement.GetValue(this);
 
-            if (value == 1 || value == 2) //ITR#7604 //1: 'Momentary On', 2: 'Momentary Off'
+            if (value == 1 || value == 2) //1: 'Momentary On', 2: 'Momentary Off'
             {
                 isEnable = false;
             }

@@ -142,7 +142,7 @@ namespace Manage_PropertyList
             //{↓Indicator Tag
             PropertyElement_Tag onTag = new PropertyElement_Tag(TagGroup.ControlTag, TagIOType.CompleteIO);
             
-            onTag.IsPointup_Name = true;//ITR#11973
+            onTag.IsPointup_Name = true;
             onTag.SearchDispID = 12390;
             AddDefine(generalElement, onTag, "Indicator Tag", 12389);
             //}↑Indicator Tag
@@ -160,14 +160,13 @@ namespace Manage_PropertyList
             //{↓Image Stretching
             var offImgStretch = new PropertyElement();
             AddDefine(offElement, offImgStretch, "Image Stretching", 0, 0, true);
-            //ITR#11097
             //{
             PropertyElement_Bool offAspectElement = new PropertyElement_Bool { Text = "Enable" };
             AddDefine(offImgStretch, offAspectElement, "Lock Aspect Ratio", 4812);
 
             offStretchFitElement = new PropertyElement_Bool { Text = "Enable" };
             AddDefine(offImgStretch, offStretchFitElement, "Stretch to Fit", 4811);
-            offStretchFitElement.OnElementValueChanged += offStretchFitElement_OnElementValueChanged; //ITR#7460
+            offStretchFitElement.OnElementValueChanged += offStretchFitElement_OnElementValueChanged;
             //}
             //}↑Image Stretching
 
@@ -206,14 +205,13 @@ namespace Manage_PropertyList
             //{↓Image Stretching
             var onImgStretch = new PropertyElement();
             AddDefine(onElement, onImgStretch, "Image Stretching", 0, 0, true);
-            //ITR#11097
             //{
             PropertyElement_Bool onAspectElement = new PropertyElement_Bool { Text = "Enable" };
             AddDefine(onImgStretch, onAspectElement, "Lock Aspect Ratio", 4805);
 
             onStretchFitElement = new PropertyElement_Bool { Text = "Enable" };
             AddDefine(onImgStretch, onStretchFitElement, "Stretch to Fit", 4804);
-            onStretchFitElement.OnElementValueChanged += onStretchFitElement_OnElementValueChanged; //ITR#7460
+            onStretchFitElement.OnElementValueChanged += onStretchFitElement_OnElementValueChanged;
             //}
             //}↑Image Stretching
 
@@ -253,7 +251,7 @@ namespace Manage_PropertyList
         /// </summary>
         protected void SetEvent_OffRowSelected(PropertyElement target)
         {
-            target.OnRowSelected += offBitmapGroupElement_OnRowSelected; //ITR#7548 //bitmap on element can also write bit value now
+            target.OnRowSelected += offBitmapGroupElement_OnRowSelected; //bitmap on element can also write bit value now
 
             foreach (PropertyElement child in target.Children)
                 SetEvent_OffRowSelected(child);
@@ -264,7 +262,7 @@ namespace Manage_PropertyList
         /// </summary>
         protected void SetEvent_OnRowSelected(PropertyElement target)
         {
-            target.OnRowSelected += onBitmapGroupElement_OnRowSelected; //ITR#7548 //bitmap on element can also write bit value now
+            target.OnRowSelected += onBitmapGroupElement_OnRowSelected; //bitmap on element can also write bit value now
 
             foreach (PropertyElement child in target.Children)
                 SetEvent_OnRowSelected(child);
@@ -278,13 +276,13 @@ namespace Manage_PropertyList
         {
             get
             {
-                return true; //ITR#7548 //for dynamic bitmap //bitmap on element can also write bit value now
+                return true; //for dynamic bitmap //bitmap on element can also write bit value now
             }
         }
 
         void onBitmapGroupElement_OnRowSelected(object sender, EventArgs e)
         {
-            if (IsEnable_WriteOnOffValue()) //ITR#7548
+            if (IsEnable_WriteOnOffValue())
             {
                 WriteObjectValue(1);//ON
             }
@@ -292,7 +290,7 @@ namespace Manage_PropertyList
 
         void offBitmapGroupElement_OnRowSelected(object sender, EventArgs e)
         {
-            if (IsEnable_WriteOnOffValue()) //ITR#7548
+            if (IsEnable_WriteOnOffValue())
             {
                 WriteObjectValue(0);//OFF
             }
@@ -301,7 +299,7 @@ namespace Manage_PropertyList
         /// <summary>
         /// Both alignment rows are recomputed once, after all selected objects have loaded.
         /// </summary>
-        protected override void OnLoadComplete_AllSelectedObjects() //ITR#7460
+        protected override void OnLoadComplete_AllSelectedObjects()
         {
             base.OnLoadComplete_AllSelectedObjects();
 
@@ -310,24 +308,24 @@ namespace Manage_PropertyList
 
         }
 
-        void offStretchFitElement_OnElementValueChanged(object sender, EventArgs e) //ITR#7460
+        void offStretchFitElement_OnElementValueChanged(object sender, EventArgs e)
         {
             SetOffAlignmentEnable();
         }
 
-        protected void SetOffAlignmentEnable() //ITR#7460
+        protected void SetOffAlignmentEnable()
         {
             bool isEnable = (!offStretchFitElement.Checked && !offStretchFitElement.Indeterminate);
 
             offAlignElement.SetEnableElement(isEnable, false, true);
         }
 
-        void onStretchFitElement_OnElementValueChanged(object sender, EventArgs e) //ITR#7460
+        void onStretchFitElement_OnElementValueChanged(object sender, EventArgs e)
         {
             SetOnAlignmentEnable();
         }
 
-        protected void SetOnAlignmentEnable() //ITR#7460
+        protected void SetOnAlignmentEnable()
         {
             // Same rule as the OFF side: mixed or checked Stretch to Fit disables ON alignment.
             bool isEnable = (!onStretchFitElement.Checked && !onStretchFitElement.Indeterminate);

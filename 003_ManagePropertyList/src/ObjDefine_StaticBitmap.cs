@@ -23,7 +23,7 @@ namespace Manage_PropertyList
             IsUseDescription = false;
             IsUseDisplayFrame = false;
             IsUsePassword = false;
-            IsUseVisibility = false; //per ITR#7577
+            IsUseVisibility = false;
         }
 
         public override String ControlName_Formatted
@@ -44,7 +44,6 @@ namespace Manage_PropertyList
             //{↓Image Stretching
             var imgStretch = new PropertyElement();
             AddDefine(generalElement, imgStretch, "Image Stretching", 0, 0, true);
-            //ITR#11097
             //{
             PropertyElement_Bool aspectElement = new PropertyElement_Bool { Text = "Enable" };
             AddDefine(imgStretch, aspectElement, "Lock Aspect Ratio", 37588);
@@ -53,7 +52,7 @@ namespace Manage_PropertyList
             // after load and on every change.
             stretchFitElement = new PropertyElement_Bool { Text = "Enable" };
             AddDefine(imgStretch, stretchFitElement, "Stretch to Fit", 37589);
-            stretchFitElement.OnElementValueChanged += stretchFitElement_OnElementValueChanged; //ITR#7460
+            stretchFitElement.OnElementValueChanged += stretchFitElement_OnElementValueChanged;
             //}
             //}↑Image Stretching
             
@@ -89,7 +88,7 @@ namespace Manage_PropertyList
         /// This runs after every selected object is loaded, so Checked and Indeterminate describe
         /// the whole selection before alignment is enabled.
         /// </summary>
-        protected override void OnLoadComplete_AllSelectedObjects() //ITR#7460
+        protected override void OnLoadComplete_AllSelectedObjects()
         {
             base.OnLoadComplete_AllSelectedObjects();
 
@@ -106,7 +105,7 @@ namespace Manage_PropertyList
         /// value disables it. For example, two selected bitmaps where only one is stretched give
         /// Indeterminate, so alignment is disabled.
         /// </summary>
-        protected void SetAlignmentEnable() //ITR#7460
+        protected void SetAlignmentEnable()
         {
             bool isEnable = (!stretchFitElement.Checked && !stretchFitElement.Indeterminate);
 
