@@ -85,8 +85,8 @@ namespace Manage_PropertyList
 
             triggerStateElement = new PropertyElement_IntCombo();
             
-            // The stored values stay fixed (0 = ON, 1 = OFF); only the order shown changes. With
-            // IsOnZero false, OFF (0) is listed second.
+            // ON is listed first either way. IsOnZero true stores ON as 0 and OFF as 1; false
+            // stores ON as 1 and OFF as 0.
             if(IsOnZero)
             {
                 triggerStateElement.AddItemDefine(0, "ON", null);
