@@ -376,8 +376,8 @@ namespace Manage_PropertyList
                         // Static
                         staticGroupElement.SetEnableElement(true, true, false);
                         popupGroupElement.SetEnableElement(false, true, true);
-                        // Static mode also enables the style-dependent elements beneath it, which
-                        // the group-level call leaves alone.
+                        // The group call enables the children without redrawing them; the style
+                        // check then narrows the style-dependent ones and redraws the group.
                         SetStaticStyleEnable();
                     }
                     else
