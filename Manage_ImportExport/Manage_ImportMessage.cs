@@ -607,10 +607,10 @@ namespace Manage_ImportExport
                                     dbUpdCommand.Parameters.AddWithValue("[TextBackBlink]", bTextBackBlink);
                                     // Font and log target are not read from the sheet; every
                                     // imported row gets 0 for both.
-                                    dbUpdCommand.Parameters.AddWithValue("[TextFontID]", (int)0);
+                                    dbUpdCommand.Parameters.AddWithValue("[TextFontID]", 0);
                                     dbUpdCommand.Parameters.AddWithValue("[TextSize]", iTextSize);
                                     dbUpdCommand.Parameters.AddWithValue("[Log]", bLog);
-                                    dbUpdCommand.Parameters.AddWithValue("[LogWriteTo]", (int)0);
+                                    dbUpdCommand.Parameters.AddWithValue("[LogWriteTo]", 0);
                                     dbUpdCommand.Parameters.AddWithValue("[Sound]", bSound);
                                     dbUpdCommand.Parameters.AddWithValue("[SoundFile]", sSoundFile);
                                     dbUpdCommand.Parameters.AddWithValue("[SoundRepeat]", iSoundRepeat);
