@@ -388,13 +388,13 @@ namespace Manage_ImportExport
             {
                 //Parse messages for Excel to access
                 int count = this.ParseMessageExec(ref result);
-                // Covers both "no valid rows" (0) and a failed parse step (-1).
                 if (count >= 0 && result != ImportExecResult.Success)
                 {
                     //Parse error, keep its result code.
                 }
                 else if (count <= 0)
                 {
+                    // Covers both "no valid rows" (0) and a failed parse step (-1).
                     //No worksheet
                     result = ImportExecResult.Error_EmptyFile;
                 }
