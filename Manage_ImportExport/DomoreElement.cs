@@ -119,10 +119,8 @@ namespace Manage_ImportExport
             {
                 get
                 {
-                    if (StringSize == null) return 0;
-                    // This check comes after the null check, so a non-string element with no
-                    // StringSize gives 0, not 1.
                     if (DataType != DataTypeEnum.STRING) return 1;
+                    if (StringSize == null) return 0;
 
                     try
                     {

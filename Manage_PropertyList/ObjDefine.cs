@@ -620,8 +620,8 @@ namespace Manage_PropertyList
                 if (element.Row != null)
                 {
                     element.Row.InitExpand();
+                    GridRows.Add(element.Row);
                 }
-                GridRows.Add(element.Row);
             }
 
             foreach (PropertyElement element in elementList)
